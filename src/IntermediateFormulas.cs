@@ -523,9 +523,8 @@ namespace SeldeZa.Calculations
         /// <returns> результат выполнения формулы </returns>
         public double F57HeatEmittingCapacityArea(double h, double dN)
         {
-            // Side area plus a term in dN/10000, not dN/1000, so the second term is a tenth the
-            // size the other units would give.
-            return 3.14 * (dN / 1000) * (h / 1000) + 1.57 * (dN / 1000) * (dN / 10000);
+            // Side area plus the two end discs, 2·(3.14/4)·dN², all lengths in metres.
+            return 3.14 * (dN / 1000) * (h / 1000) + 1.57 * (dN / 1000) * (dN / 1000);
         }
         /// <summary> Формула F60, группа формул №0 (Заявка 244326 Расчет количества теминалов для пипелайна) </summary>
         /// <returns> результат выполнения формулы </returns>
