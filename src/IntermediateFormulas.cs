@@ -509,9 +509,9 @@ namespace SeldeZa.Calculations
         /// <returns> результат выполнения формулы </returns>
         public double F56FlatSurfaceHeatEmissionByConvectionIndoor(double tV, double tN, double deltaN)
         {
-            // deltaN is converted from mm to m. The 1000 factor under the root is kept as in the
-            // indoor formula.
-            return CheckValue(1.37 * Math.Sqrt(Math.Sqrt(1000 * Math.Abs((tV - tN) / 4) / (1.05 * deltaN / 1000))));
+            // deltaN is in mm; the 1000 under the root turns it into metres, as in the indoor
+            // formula.
+            return CheckValue(1.37 * Math.Sqrt(Math.Sqrt(1000 * Math.Abs((tV - tN) / 4) / (1.05 * deltaN))));
         }
         /// <summary> Формула 57, группа формул №0 (Расчет теплоизоляции) </summary>
         /// <returns> результат выполнения формулы </returns>
