@@ -3601,8 +3601,8 @@ namespace SeldeZa.Calculations
             // Surface temperature for the given thickness, used as a dew point.
             var tR = IntermediateFormulas.FDewPointTemperatureFromKnown(lambdaIs, tN, tV, deltaIs, alphaN);
 
-            // This fit uses 233 in the denominator, while other humidity methods here use 233.77.
-            var pTR = Math.Exp((16.57 * tR - 115.72) / (233 + 0.997 * tR));
+            // Saturation pressure at tR from the same fit as at tN.
+            var pTR = IntermediateFormulas.F14PartialPressureOfSaturatedSteam(tR);
 
             var pn = IntermediateFormulas.F14PartialPressureOfSaturatedSteam(tN);
 
