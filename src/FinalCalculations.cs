@@ -3466,9 +3466,8 @@ namespace SeldeZa.Calculations
             // The outer coefficient is worked from wind speed and radiation here, replacing the
             // alphaN argument.
             var alphaVIs = IntermediateFormulas.F8CylindricalSurfaceHeatEmissionByConvectionOutdoor(omega, dN);
-            // The radiation part is taken with a negative sign, so it is subtracted from the
-            // convection part.
-            var alphaLSt = -IntermediateFormulas.F10CoatingHeatEmissionByRadiation(tV, tN, cN);
+            // The radiation part is added to the convection part.
+            var alphaLSt = IntermediateFormulas.F10CoatingHeatEmissionByRadiation(tV, tN, cN);
 
             alphaN = alphaVIs + alphaLSt;
 
