@@ -108,7 +108,7 @@ namespace SeldeZa.Calculations
         {
             // Solves for thickness in mm: the required resistance minus the film terms, times
             // lambda.
-            var res21 = (((tVPrime - tVDoublePrime) / 2 - tN) * 3.6 * z * a * k / ((tVPrime - tVDoublePrime) * v * rhoV * cP) - 1 / alphaN - 1 / alphaV) * 1000 * lambdaIs;
+            var res21 = (((tVPrime + tVDoublePrime) / 2 - tN) * 3.6 * z * a * k / ((tVPrime - tVDoublePrime) * v * rhoV * cP) - 1 / alphaN - 1 / alphaV) * 1000 * lambdaIs;
             return IntermediateFormulas.CheckValue(res21);
         }
 
@@ -117,7 +117,7 @@ namespace SeldeZa.Calculations
         public double F4PSubstanceTemperatureIndoor(double deltaIs, double lambdaIs, double alphaN, double alphaV, double v, double rhoV, double cP, double tVPrime, double tVDoublePrime, double tN, double A, double k)
         {
             // Resistance times heat capacity over heat loss. A is the surface area.
-            return IntermediateFormulas.CheckValue((deltaIs / (1000 * (lambdaIs)) + (1 / alphaN) + (1 / alphaV)) * v * rhoV * cP * (tVPrime - tVDoublePrime) / (3.6 * ((tVPrime - tVDoublePrime) / 2 - tN) * A * k));
+            return IntermediateFormulas.CheckValue((deltaIs / (1000 * (lambdaIs)) + (1 / alphaN) + (1 / alphaV)) * v * rhoV * cP * (tVPrime - tVDoublePrime) / (3.6 * ((tVPrime + tVDoublePrime) / 2 - tN) * A * k));
         }
 
         /// <summary> Формула 5-стар (группа формул №0 (Расчет теплоизоляции)),
