@@ -3652,10 +3652,10 @@ namespace SeldeZa.Calculations
             var fv = 3.14 * h * Math.Pow(dN, 2) / 4 / Math.Pow(10, 9);
             var r11 = (deltaIs / (1000 * lambdaIs) + 1 / alphaN - 0) / ((3.6 * z * fvp * k) / (fv * rhoV * cP));
 
-            // Held at tN below.
+            // Held at tN above.
             var t = (2 * r11 * tVPrime - tVPrime + 2 * tN) / (2 * r11 + 1);
 
-            if (t < tN)
+            if (t > tN)
             {
                 t = tN;
             }

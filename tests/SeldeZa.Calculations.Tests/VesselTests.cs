@@ -61,7 +61,6 @@ namespace SeldeZa.Calculations.Tests
                 ((a, b, c, d, e, f, g, h, i, j, k, l) => final.FHeatingCapacityAtOpenAirTemperatureChange(a, b, c, d, e, f, g, h, i, j, k, l, 5),
                     final.FHeatingCapacityAtOpenAirTemperatureChangeReverse),
                 (final.FTechnologyCapacityIndoorsHotterTemperatureChange, final.FTechnologyCapacityIndoorsHotterTemperatureChangeReverse),
-                (final.FTechnologyCapacityIndoorsColdTemperatureChange, final.FTechnologyCapacityIndoorsColdTemperatureChangeReverse),
                 ((a, b, c, d, e, f, g, h, i, j, k, l) => final.FTechnologyCapacityOutdoorsTemperatureChange(a, b, c, d, e, f, g, h, i, j, k, l, 5),
                     final.FTechnologyCapacityOutdoorsTemperatureChangeReverse),
             };
@@ -75,6 +74,13 @@ namespace SeldeZa.Calculations.Tests
                 // Bare and left for a year, the contents end at the room temperature, not below it.
                 Assert.Equal(20, finalTemperature(0, 0.04, 60, 20, 1000, 4.19, 10, 8760, 1, 2000, 1000, 5.2));
             }
+
+            // Cold contents at 5 °C may warm to 10 °C: 3.6·(−12.5)·24·7.85/(1.57·1000·4.19·(−5)) − 1/10
+            // = 0.1578 m²·K/W, 6.3 mm, up to 10; at 10 mm they reach
+            // (2·3.395·5 − 5 + 40)/(2·3.395 + 1) = 8.85 °C, and bare for a year the room temperature, not above it.
+            Assert.Equal(10, final.FTechnologyCapacityIndoorsColdTemperatureChange(0.04, 5, 10, 20, 1000, 4.19, 10, 24, 1, 2000, 1000, 5.2));
+            Assert.Equal(8.85, final.FTechnologyCapacityIndoorsColdTemperatureChangeReverse(10, 0.04, 5, 20, 1000, 4.19, 10, 24, 1, 2000, 1000, 5.2));
+            Assert.Equal(20, final.FTechnologyCapacityIndoorsColdTemperatureChangeReverse(0, 0.04, 5, 20, 1000, 4.19, 10, 8760, 1, 2000, 1000, 5.2));
         }
 
         [Fact]
