@@ -633,7 +633,7 @@ namespace SeldeZa.Calculations
         public double F74CleanerVolumeForConcentricAdapter(double deltaIs, double dNOne, double dNTwo, double quantity, double length)
         {
             var dNMax = Math.Max(dNOne, dNTwo);
-            if (dNMax > 160)
+            if (dNMax <= 160)
                 return 0.002 * quantity;
             else
             {

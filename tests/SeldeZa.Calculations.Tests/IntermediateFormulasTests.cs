@@ -158,8 +158,9 @@ namespace SeldeZa.Calculations.Tests
             Assert.Equal(0.026822448, formulas.F72InsulationGlueVolumeForConcentricAdapter(20, 57, 40, 2, 1), 10);
             Assert.Equal(4.310592, formulas.F73InsulationTapeLengthForConcentricAdapter(20, 200, 100, 2, 1), 10);
             Assert.Equal(2.870076, formulas.F73InsulationTapeLengthForConcentricAdapter(20, 57, 40, 2, 1), 10);
-            Assert.Equal(0.004, formulas.F74CleanerVolumeForConcentricAdapter(20, 200, 100, 2, 1), 10);
-            Assert.Equal(0.0019097166, formulas.F74CleanerVolumeForConcentricAdapter(20, 57, 40, 2, 1), 10);
+            // Cleaner splits as formula 35 does: 0.0057 of the roll area above 160 mm, 0.002 an item at or below.
+            Assert.Equal(0.004725072, formulas.F74CleanerVolumeForConcentricAdapter(20, 200, 100, 2, 1), 10);
+            Assert.Equal(0.004, formulas.F74CleanerVolumeForConcentricAdapter(20, 57, 40, 2, 1), 10);
             Assert.Equal(1.2, formulas.F75NumberOfTerminalsForConcentricAdapter(20, 200, 100, 2, 1), 10);
             Assert.Equal(8, formulas.F75NumberOfTerminalsForConcentricAdapter(20, 57, 40, 2, 1));
             Assert.Equal(0.0837595, formulas.F76InsulationRollAreaForButt(57, 20, 1), 10);
