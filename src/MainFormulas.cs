@@ -79,7 +79,7 @@ namespace SeldeZa.Calculations
             // Returns a residual: zero means deltaIs satisfies the surface-temperature condition
             // at tP.
             var test = (tV - tP) / (tP - tN);
-            var result = Math.PI * ((dN + 2 * deltaIs) / 1000) * alphaN * (1 / (2 * Math.PI * lambdaIs) * Math.Log((dN + 2 * deltaIs) / dN)) + 1 / (2 * Math.PI * lambdaSt) * Math.Log(dN / (dN - 2 * deltaSt));
+            var result = Math.PI * ((dN + 2 * deltaIs) / 1000) * alphaN * (1 / (2 * Math.PI * lambdaIs) * Math.Log((dN + 2 * deltaIs) / dN) + 1 / (2 * Math.PI * lambdaSt) * Math.Log(dN / (dN - 2 * deltaSt)));
             return Math.Abs(test - result);
         }
         /// <summary> Формула 4 (1 вариация), группа формул №0 (Расчет теплоизоляции) </summary>
