@@ -789,7 +789,7 @@ namespace SeldeZa.Calculations
 
             double deltaIs;
             // Scans from 1 mm in 0.1 mm steps until the total resistance, rounded to two places,
-            // equals the needed one.
+            // reaches the needed one.
             for (deltaIs = 1;
                 deltaIs <= 322;
                 deltaIs += 0.1)
@@ -797,10 +797,10 @@ namespace SeldeZa.Calculations
                 var r3 = 1 / (alphaN * 3.14 * ((dN + 2 * deltaIs) / 1000));
                 var r6 = 1 / (6.28 * lambdaIs) * Math.Log((dN + 2 * deltaIs) / dN);
                 var r7 = r3 + r6 + r4 + r5;
-                // Exact equality of the two rounded values ends the scan; without a match the loop
-                // ends with deltaIs just above 322, and IsolationRound rounds that to a whole
-                // millimetre.
-                if (Math.Round(r1, 2) == Math.Round(r7, 2))
+                // The first thickness whose rounded resistance reaches the needed one ends the
+                // scan; without one the loop ends with deltaIs just above 322, and IsolationRound
+                // rounds that to a whole millimetre.
+                if (Math.Round(r1, 2) <= Math.Round(r7, 2))
                 {
                     break;
                 }
@@ -2459,21 +2459,21 @@ namespace SeldeZa.Calculations
             var r1 = 1 / (r3 * 3.14 * ((dN - 1) / 1000));
             var r7 = r6 - r1;
 
-            // Scans 0 to 120 mm in 0.01 mm steps for outer and insulation resistances matching r7
-            // to three places.
+            // Scans 0 to 120 mm in 0.01 mm steps for the first outer and insulation resistances
+            // reaching r7 to three places.
             for (var i = 0.0; i < 120; i += 0.01)
             {
                 var r8 = 1 / (alphaN * 3.14 * ((dN + 2 * i) / 1000)) +
                          1 / (6.28 * lambdaIs) * Math.Log((dN + 2 * i) / dN);
 
-                if (Math.Round(r7, 3) == Math.Round(r8, 3))
+                if (Math.Round(r7, 3) <= Math.Round(r8, 3))
                 {
                     deltaIsVal = i;
                     break;
                 }
             }
 
-            // When the scan finds no match, deltaIsVal is set to 121, which is above 60, so
+            // When the scan leaves deltaIsVal at 0, it is set to 121, which is above 60, so
             // IsolationRound returns 121.
             if (deltaIsVal == 0)
             {
@@ -2823,13 +2823,13 @@ namespace SeldeZa.Calculations
             var r4 = (tV - tN) * k / qL;
             var r5 = 1 / (3140 * ((dN - 0) / 1000)) + 1 / (6.28 * lambdaIs) * Math.Log(dN / (dN - 0));
             var r6 = r4 - r5;
-            // Scans 0 to 120 mm for outer and insulation resistances equal to the remaining part
-            // to two places; 0 if none matches.
+            // Scans 0 to 120 mm for the first outer and insulation resistances reaching the
+            // remaining part to two places; 0 if none does.
             for (var i = 0.0; i < 120; i += 0.1)
             {
                 var r7 = 1 / (alphaN * 3.14 * ((dN + 2 * i) / 1000)) +
                          1 / (6.28 * lambdaIs) * Math.Log((dN + 2 * i) / dN);
-                if (Math.Round(r6, 2) == Math.Round(r7, 2))
+                if (Math.Round(r6, 2) <= Math.Round(r7, 2))
                 {
                     deltaIs = i;
                     break;
@@ -2898,9 +2898,9 @@ namespace SeldeZa.Calculations
             {
                 var r22 = 1 / (alphaN * 3.14 * ((d + 2 * i) / 1000)) +
                           1 / (6.28 * lambdaIs) * Math.Log((d + 2 * i) / d);
-                // Match within 0.003 on values rounded to three places; 0 if no thickness up to
-                // 200 mm matches.
-                if (Math.Abs(Math.Round(r11, 3) - Math.Round(r22, 3)) < 0.003)
+                // First thickness within 0.003 of r11 or above it, on values rounded to three
+                // places; 0 if no thickness up to 200 mm gets there.
+                if (Math.Round(r11, 3) - Math.Round(r22, 3) < 0.003)
                 {
                     deltaIs = i;
                     break;
@@ -3026,14 +3026,15 @@ namespace SeldeZa.Calculations
             var testVal = (tR - tN) / (tV - tR);
 
             var nV15 = 0.0033879929529746573;
-            // Scans in 0.01 mm steps for a match within 0.003; 0 if none is found.
+            // Scans in 0.01 mm steps for the first ratio within 0.003 of the target or above it;
+            // 0 if none is found.
             for (var i = 0.1; i <= 322; i += 0.01)
             {
                 var r1 = 1 / (6.28 * lambdaIs) * Math.Log((dTR + 2 * i) / dTR);
                 var r2 = 1 / (6.28 * alphaN * (dTR + 2 * i));
                 var r5 = 3.14 * alphaV * (dTR / 1000) * (r1 + nV15 - r2);
 
-                if (Math.Abs(Math.Round(testVal, 3) - Math.Round(r5, 3)) < 0.003)
+                if (Math.Round(testVal, 3) - Math.Round(r5, 3) < 0.003)
                 {
                     deltaIsVal = i;
                     break;
@@ -3302,9 +3303,9 @@ namespace SeldeZa.Calculations
                          1 / (6.28 * lambdaIs) * Math.Log((r3) / (dN));
                 var r2 = r4 + r5 + r6;
 
-                // Match within 0.003 on values rounded to three places; 0 if no thickness below
-                // 200 mm matches.
-                if (Math.Abs(Math.Round(r7, 3) - Math.Round(r2, 3)) < 0.003)
+                // First thickness within 0.003 of r7 or above it, on values rounded to three
+                // places; 0 if no thickness below 200 mm gets there.
+                if (Math.Round(r7, 3) - Math.Round(r2, 3) < 0.003)
                 {
                     deltaIs = i;
                     break;

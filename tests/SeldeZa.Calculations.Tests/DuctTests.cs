@@ -29,6 +29,9 @@ namespace SeldeZa.Calculations.Tests
             // Round duct of 200 mm: the temperature ratio 22/8 is met at 5.57 mm.
             Assert.Equal(8, final.FAirConditioningCylindricalDuctOutdoorsCondensateInside(12, -10, 20, 20, 200, 0.04, 10, 3, 5.2, 5));
             Assert.InRange(final.FAirConditioningCylindricalDuctOutdoorsCondensateInsideReverse(8, -10, 20, 20, 200, 0.04, 10), 61, 70);
+            // With alphaV 40 on 100 mm a 0.01 mm step moves the ratio by about 0.01, past the band around
+            // 2.75: 2.746 at 2.78 mm, 2.756 at 2.79 mm, up to 3.
+            Assert.Equal(3, final.FAirConditioningCylindricalDuctOutdoorsCondensateInside(12, -10, 20, 40, 100, 0.04, 10, 3, 5.2, 5));
 
             // The conditioning search works out alphaV (about 16) and alphaN itself; 4.4 mm, up to 5.
             Assert.Equal(5, final.FConditioningDuctCylindricalOutdoorsInsideTheCondensate(12, -10, 20, 0, 200, 0.04, 0, 3, 5.2, 5));
@@ -50,6 +53,10 @@ namespace SeldeZa.Calculations.Tests
             Assert.Equal(28, final.FAirConditioninCilindricDuctAnOutdoorTemperatureChange(0.04, 40, 38, -10, 1.2, 1.005, 10, 2000, 1, 250, 20));
             Assert.InRange(final.FAirConditioningCilindricDuctAnOutdoorTemperatureChangeReverse(0.04, 40, -10, 1.2, 1.005, 10, 2000, 1, 250, 20, 28), 38, 39);
 
+            // 500 kg/h over 8 m in a 32 mm duct needs 1.394 m·K/W, passed between 2.23 mm (1.393) and
+            // 2.24 mm (1.395); up to 3.
+            Assert.Equal(3, final.FAirConditioninCilindricDuctAnOutdoorTemperatureChange(0.04, 40, 38, -10, 1.2, 1.005, 10, 500, 1, 32, 8));
+
             // Over 200 m no thickness below 120 mm holds the air, and the search reports 121.
             Assert.Equal(121, final.FAirConditioninCilindricDuctAnOutdoorTemperatureChange(0.04, 40, 38, -10, 1.2, 1.005, 10, 2000, 1, 250, 200));
         }
@@ -68,6 +75,11 @@ namespace SeldeZa.Calculations.Tests
             Assert.Equal(20, final.FAirConditioningCylindricalDuctOutdoorsHeatFlow(0.04, 40, 20, 1, 30, 8, 250));
             Assert.Equal(27.42, final.FAirConditioningCylindricalDuctIndoorsHeatFlowReverse(20, 40, 20, 1, 8, 250, 0.04));
             Assert.Equal(27.42, final.FAirConditioningCylindricalDuctOutdoorsHeatFlowReverse(20, 0.04, 40, 20, 1, 8, 250));
+
+            // Round duct of 40 mm, λ 0.03 and 10 W/m: 1.992 m·K/W is passed between 5.0 mm (1.981) and
+            // 5.1 mm (1.999), a step that skips it to two places and to three; up to 8.
+            Assert.Equal(8, final.FAirConditioningCylindricalDuctIndoorsHeatFlow(40, 20, 1, 8, 40, 0.03, 10));
+            Assert.Equal(8, final.FAirConditioningCylindricalDuctOutdoorsHeatFlow(0.03, 40, 20, 1, 10, 8, 40));
         }
     }
 }

@@ -102,6 +102,10 @@ namespace SeldeZa.Calculations.Tests
                 Assert.InRange(outlet(50, 1, 100, 90, 20, 350, 4.19, 10, 57, 0.05, 3.5, 58), 85, 85.5);
                 Assert.True(outlet(45, 1, 100, 90, 20, 350, 4.19, 10, 57, 0.05, 3.5, 58) < 85);
             }
+
+            // A 25×2 mm pipe needs the same 3.314 m·K/W, passed between 17.2 mm (3.308) and 17.3 mm (3.317),
+            // a step wider than the 0.003 band; 17.3 mm, up to 19.
+            Assert.Equal(19, final.FTechnologyPipelineIndoorColdTemperatureChange(1, 100, 90, 85, 20, 350, 4.19, 10, 25, 0.05, 2, 58));
         }
 
         [Fact]
@@ -130,6 +134,11 @@ namespace SeldeZa.Calculations.Tests
                 Assert.Equal(expected, deltaIs);
                 Assert.InRange(hours(deltaIs, 1, 10, 0, 1000, 4.19, -20, 50, 334, 10, 57, 0.04, 3.5, 58, 1, 5.2), 12, 14);
             }
+
+            // 5 h in a 45×2.5 mm pipe need 1.43 m·K/W, passed between 5.3 mm (1.42) and 5.4 mm (1.44):
+            // 5.4 mm, up to 6, which holds the water longer than 5 h.
+            Assert.Equal(6, final.FHeatingPlumbingOutdoorsFrostProtection(5, 1, 10, 0, 1000, 4.19, -20, 50, 334, 10, 45, 0.04, 2.5, 58, 1, 5.2));
+            Assert.InRange(final.FHeatingPlumbingOutdoorsFrostProtectionReverse(6, 1, 10, 0, 1000, 4.19, -20, 50, 334, 10, 45, 0.04, 2.5, 58, 1, 5.2), 5, 6);
         }
 
         [Fact]
