@@ -2991,9 +2991,9 @@ namespace SeldeZa.Calculations
             double lambdaIs, double alphaN)
         {
             // Flat-wall thickness that keeps the inner surface at tR.
-            var deltaIs = 1000 * (lambdaIs * (tR - tN) /
+            var deltaIs = 1000 * lambdaIs * ((tR - tN) /
                                   (alphaV * (tV - tR))
-                                  ) - 1 / alphaN;
+                                  - 1 / alphaN);
             return IsolationRoundSpecial(deltaIs, "condition");
         }
 
@@ -3002,7 +3002,7 @@ namespace SeldeZa.Calculations
             double lambdaIs, double alphaN)
         {
             // x weights tV against tN in the inner surface temperature.
-            var x = ((deltaIs - 1 / alphaN) / 1000) * (alphaV / lambdaIs);
+            var x = (deltaIs / (1000 * lambdaIs) + 1 / alphaN) * alphaV;
             var tR = ((x * tV) + tN) / (1 + x);
             // Saturation pressure by an exponential fit; the result is the humidity percentage at
             // which tR is the dew point, 100·pnp/pv.

@@ -20,11 +20,12 @@ namespace SeldeZa.Calculations.Tests
         public void InsideCondensateNormGivesStockSizeAndReverseGivesTheHumidityItAllows()
         {
             // Air at 20 °C and 60 % (dew point 12 °C) inside, −10 °C outside.
-            // Flat wall: 1000·0.04·22/(20·8) − 1/10 = 5.4 mm, up to 8 in the condition list (the capacity
-            // list would give 10); at 8 mm the inner surface is at (3.95·20 − 10)/4.95 = 13.94 °C, the dew
-            // point of 68.06 % humidity.
-            Assert.Equal(8, final.FAirConditioningRectangularDuctOutdoorsCondensateInside(12, -10, 20, 20, 0.04, 10));
-            Assert.Equal(68.06, final.FAirConditioningRectangularDuctOutdoorsCondensateInsideReverse(8, -10, 20, 20, 0.04, 10));
+            // Flat wall: 1000·0.04·(22/(20·8) − 1/10) = 1.5 mm, up to 3 in the condition list; at 1.5 mm the
+            // reverse finds the inner surface at 12 °C again (59.94 % by its own fit), and at 8 mm at
+            // (6·20 − 10)/7 = 15.71 °C, the dew point of 76.33 % humidity.
+            Assert.Equal(3, final.FAirConditioningRectangularDuctOutdoorsCondensateInside(12, -10, 20, 20, 0.04, 10));
+            Assert.Equal(59.94, final.FAirConditioningRectangularDuctOutdoorsCondensateInsideReverse(1.5, -10, 20, 20, 0.04, 10));
+            Assert.Equal(76.33, final.FAirConditioningRectangularDuctOutdoorsCondensateInsideReverse(8, -10, 20, 20, 0.04, 10));
 
             // Round duct of 200 mm: the temperature ratio 22/8 is met at 5.57 mm.
             Assert.Equal(8, final.FAirConditioningCylindricalDuctOutdoorsCondensateInside(12, -10, 20, 20, 200, 0.04, 10, 3, 5.2, 5));
