@@ -313,49 +313,49 @@ namespace SeldeZa.Calculations
 
             // Despite the name, this is true for zero and positive coatingId; it then selects the
             // higher installation factor in each band.
-            var coatingIdSmallerZero = coatingId >= 0;
+            var coatingIdNotNegative = coatingId >= 0;
 
             // The fixed arguments 0.1 and 20, and 8 below, are the same in every cost method of
             // this class, so changing one without the others makes forward and reverse results
             // disagree.
             var investmentRecoveryTime = IntermediateFormulas.F39InsulationCostPerYear(0.1, 20);
-            var ie = IntermediateFormulas.F40InvestmentsEfficiency(8);
+            var investmentsEfficiency = IntermediateFormulas.F40InvestmentsEfficiency(8);
 
             // Installation factor by thickness band, e.g. 45 mm with coatingId 0 gives 3 and with
             // coatingId -1 gives 2.
-            double nadb = 0;
+            double installationFactor = 0;
             if (deltaIs <= 40)
             {
-                nadb = coatingIdSmallerZero ? 2 : 1;
+                installationFactor = coatingIdNotNegative ? 2 : 1;
             }
             else if (deltaIs > 40 && deltaIs <= 60)
             {
-                nadb = coatingIdSmallerZero ? 3 : 2;
+                installationFactor = coatingIdNotNegative ? 3 : 2;
             }
             else if (deltaIs > 60)
             {
-                nadb = coatingIdSmallerZero ? 4 : 3;
+                installationFactor = coatingIdNotNegative ? 4 : 3;
             }
 
             // The glue amount feeds both the glue cost and the cleaner amount below, so it is
             // computed once.
-            var lpvi = IntermediateFormulas.F31InsulationGlueVolume(deltaIs, dN, 1);
-            var uz = IntermediateFormulas.F45ConstructionCost(
+            var glueVolume = IntermediateFormulas.F31InsulationGlueVolume(deltaIs, dN, 1);
+            var constructionCost = IntermediateFormulas.F45ConstructionCost(
                 IntermediateFormulas.F46InsulationCost(bV, IntermediateFormulas.F41PipeInsulationMaterialVolume(
                     dN, deltaIs)),
-                IntermediateFormulas.F47GlueCost(bKl, lpvi),
+                IntermediateFormulas.F47GlueCost(bKl, glueVolume),
                 IntermediateFormulas.F48TapeCost(bL, IntermediateFormulas.F33InsulationTapeLength(dN, deltaIs, 1)),
-                IntermediateFormulas.F49CleanerCost(bOch, IntermediateFormulas.F35CleanerVolume(lpvi, -1, -1)),
+                IntermediateFormulas.F49CleanerCost(bOch, IntermediateFormulas.F35CleanerVolume(glueVolume, -1, -1)),
                 IntermediateFormulas.F50CoatingCost(bPokr,
                     IntermediateFormulas.F36CoatingAreaForPipeInsulation(dN, deltaIs, 1)));
             // Transport is charged as kTr percent of the material cost, e.g. kTr 5 adds 0.05 of
-            // uz.
-            var suuzau = IntermediateFormulas.F44TotalCost(uz,
-                IntermediateFormulas.F51TransportationCost(kTr / 100, uz),
-                IntermediateFormulas.F52InstallationCost(nadb, 3.77, 1.56 * zP));
+            // constructionCost.
+            var totalCost = IntermediateFormulas.F44TotalCost(constructionCost,
+                IntermediateFormulas.F51TransportationCost(kTr / 100, constructionCost),
+                IntermediateFormulas.F52InstallationCost(installationFactor, 3.77, 1.56 * zP));
             // The 1000 passed here is the same constant every cylindrical formula in this class
             // receives.
-            var returnVal = MainFormulas.F0CEfficiencyForCylindricalSurface(investmentRecoveryTime, ie, suuzau, bE, z,
+            var returnVal = MainFormulas.F0CEfficiencyForCylindricalSurface(investmentRecoveryTime, investmentsEfficiency, totalCost, bE, z,
                 tV, tN, k, dN, deltaIs, alphaN, lambdaIs, 1000, lambdaSt, deltaSt);
 
             return Math.Round(returnVal, 2);
@@ -498,10 +498,10 @@ namespace SeldeZa.Calculations
             // Picks the formula variant by the ratio of the inlet and outlet temperature
             // differences; a ratio of 2 or more uses the first variant, e.g. (90-20)/(50-20) =
             // 2.33 does.
-            var p3 = (tVPrime - tN) / (tVDoublePrime - tN) >= 2;
+            var useLogFormula = (tVPrime - tN) / (tVDoublePrime - tN) >= 2;
             for (var i = 0.1; i <= 322; i += 0.1)
             {
-                if (p3)
+                if (useLogFormula)
                 {
                     dictVal.Add(i, MainFormulas.F4C1SubstanceTemperatureChangeForPipeline1(k, l, tVPrime, tVDoublePrime,
                         tN,
@@ -598,40 +598,40 @@ namespace SeldeZa.Calculations
             double lambdaIs, double lambdaSt, double deltaSt, double z, double coatingId)
         {
             // True for zero and positive coatingId, which selects the higher installation factor.
-            var coatingIdSmallerZero = coatingId >= 0;
+            var coatingIdNotNegative = coatingId >= 0;
 
             var investmentRecoveryTime = IntermediateFormulas.F39InsulationCostPerYear(0.1, 20);
-            var ie = IntermediateFormulas.F40InvestmentsEfficiency(8);
+            var investmentsEfficiency = IntermediateFormulas.F40InvestmentsEfficiency(8);
 
-            double nadb = 0;
+            double installationFactor = 0;
             // Bands here break at 32 and 52 mm, unlike the 40 and 60 mm bands of the indoor
             // reverse method, so the same thickness can get a different installation factor.
             if (deltaIs <= 32)
             {
-                nadb = coatingIdSmallerZero ? 2 : 1;
+                installationFactor = coatingIdNotNegative ? 2 : 1;
             }
             else if (deltaIs > 32 && deltaIs <= 52)
             {
-                nadb = coatingIdSmallerZero ? 3 : 2;
+                installationFactor = coatingIdNotNegative ? 3 : 2;
             }
             else if (deltaIs > 52)
             {
-                nadb = coatingIdSmallerZero ? 4 : 3;
+                installationFactor = coatingIdNotNegative ? 4 : 3;
             }
 
-            var lpvi = IntermediateFormulas.F31InsulationGlueVolume(deltaIs, dN, 1);
-            var uz = IntermediateFormulas.F45ConstructionCost(
+            var glueVolume = IntermediateFormulas.F31InsulationGlueVolume(deltaIs, dN, 1);
+            var constructionCost = IntermediateFormulas.F45ConstructionCost(
                 IntermediateFormulas.F46InsulationCost(bV, IntermediateFormulas.F41PipeInsulationMaterialVolume(
                     dN, deltaIs)),
-                IntermediateFormulas.F47GlueCost(bKl, lpvi),
+                IntermediateFormulas.F47GlueCost(bKl, glueVolume),
                 IntermediateFormulas.F48TapeCost(bL, IntermediateFormulas.F33InsulationTapeLength(dN, deltaIs, 1)),
-                IntermediateFormulas.F49CleanerCost(bOch, IntermediateFormulas.F35CleanerVolume(lpvi, -1, -1)),
+                IntermediateFormulas.F49CleanerCost(bOch, IntermediateFormulas.F35CleanerVolume(glueVolume, -1, -1)),
                 IntermediateFormulas.F50CoatingCost(bPokr,
                     IntermediateFormulas.F36CoatingAreaForPipeInsulation(dN, deltaIs, 1)));
-            var suuzau = IntermediateFormulas.F44TotalCost(uz,
-                IntermediateFormulas.F51TransportationCost(kTr / 100, uz),
-                IntermediateFormulas.F52InstallationCost(nadb, 3.77, 1.56 * zP));
-            var returnVal = MainFormulas.F0CEfficiencyForCylindricalSurface(investmentRecoveryTime, ie, suuzau, bE, z,
+            var totalCost = IntermediateFormulas.F44TotalCost(constructionCost,
+                IntermediateFormulas.F51TransportationCost(kTr / 100, constructionCost),
+                IntermediateFormulas.F52InstallationCost(installationFactor, 3.77, 1.56 * zP));
+            var returnVal = MainFormulas.F0CEfficiencyForCylindricalSurface(investmentRecoveryTime, investmentsEfficiency, totalCost, bE, z,
                 tV, tN, k, dN, deltaIs, alphaN, lambdaIs, 1000, lambdaSt, deltaSt);
 
             return Math.Round(returnVal, 2);
@@ -720,39 +720,39 @@ namespace SeldeZa.Calculations
             #endregion
 
             // True for zero and positive coatingId, which selects the higher installation factor.
-            var coatingIdSmallerZero = coatingId >= 0;
+            var coatingIdNotNegative = coatingId >= 0;
 
             var investmentRecoveryTime = IntermediateFormulas.F39InsulationCostPerYear(0.1, 20);
-            var ie = IntermediateFormulas.F40InvestmentsEfficiency(8);
+            var investmentsEfficiency = IntermediateFormulas.F40InvestmentsEfficiency(8);
 
-            double nadb = 0;
+            double installationFactor = 0;
             // Uses the 32 and 52 mm band limits, as in the channel reverse method.
             if (deltaIs <= 32)
             {
-                nadb = coatingIdSmallerZero ? 2 : 1;
+                installationFactor = coatingIdNotNegative ? 2 : 1;
             }
             else if (deltaIs > 32 && deltaIs <= 52)
             {
-                nadb = coatingIdSmallerZero ? 3 : 2;
+                installationFactor = coatingIdNotNegative ? 3 : 2;
             }
             else if (deltaIs > 52)
             {
-                nadb = coatingIdSmallerZero ? 4 : 3;
+                installationFactor = coatingIdNotNegative ? 4 : 3;
             }
 
-            var lpvi = IntermediateFormulas.F31InsulationGlueVolume(deltaIs, dN, 1);
-            var uz = IntermediateFormulas.F45ConstructionCost(
+            var glueVolume = IntermediateFormulas.F31InsulationGlueVolume(deltaIs, dN, 1);
+            var constructionCost = IntermediateFormulas.F45ConstructionCost(
                 IntermediateFormulas.F46InsulationCost(bV, IntermediateFormulas.F41PipeInsulationMaterialVolume(
                     dN, deltaIs)),
-                IntermediateFormulas.F47GlueCost(bKl, lpvi),
+                IntermediateFormulas.F47GlueCost(bKl, glueVolume),
                 IntermediateFormulas.F48TapeCost(bL, IntermediateFormulas.F33InsulationTapeLength(dN, deltaIs, 1)),
-                IntermediateFormulas.F49CleanerCost(bOch, IntermediateFormulas.F35CleanerVolume(lpvi, -1, -1)),
+                IntermediateFormulas.F49CleanerCost(bOch, IntermediateFormulas.F35CleanerVolume(glueVolume, -1, -1)),
                 IntermediateFormulas.F50CoatingCost(bPokr,
                     IntermediateFormulas.F36CoatingAreaForPipeInsulation(dN, deltaIs, 1)));
-            var suuzau = IntermediateFormulas.F44TotalCost(uz,
-                IntermediateFormulas.F51TransportationCost(kTr / 100, uz),
-                IntermediateFormulas.F52InstallationCost(nadb, 3.77, 1.56 * zP));
-            var returnVal = MainFormulas.F0CEfficiencyForCylindricalSurface(investmentRecoveryTime, ie, suuzau, bE, z,
+            var totalCost = IntermediateFormulas.F44TotalCost(constructionCost,
+                IntermediateFormulas.F51TransportationCost(kTr / 100, constructionCost),
+                IntermediateFormulas.F52InstallationCost(installationFactor, 3.77, 1.56 * zP));
+            var returnVal = MainFormulas.F0CEfficiencyForCylindricalSurface(investmentRecoveryTime, investmentsEfficiency, totalCost, bE, z,
                 tV, tN, k, dN, deltaIs, alphaN, lambdaIs, 1000, lambdaSt, deltaSt);
 
             return Math.Round(returnVal, 2);
@@ -847,10 +847,10 @@ namespace SeldeZa.Calculations
             var dictVal = new Dictionary<double, double>();
             // A ratio of 2 or more of the inlet and outlet temperature differences picks the first
             // formula variant.
-            var p3 = (tVPrime - tN) / (tVDoublePrime - tN) >= 2;
+            var useLogFormula = (tVPrime - tN) / (tVDoublePrime - tN) >= 2;
             for (double i = 0.1; i <= 322; i += 0.1)
             {
-                if (p3)
+                if (useLogFormula)
                 {
                     dictVal.Add(i, MainFormulas.F4C1SubstanceTemperatureChangeForPipeline1(k, l, tVPrime, tVDoublePrime,
                         tN,
@@ -999,39 +999,39 @@ namespace SeldeZa.Calculations
             #endregion
 
             // True for zero and positive coatingId.
-            var coatingIdSmallerZero = coatingId >= 0;
+            var coatingIdNotNegative = coatingId >= 0;
             double returnVal;
 
             var investmentRecoveryTime = IntermediateFormulas.F39InsulationCostPerYear(0.1, 20);
-            var ie = IntermediateFormulas.F40InvestmentsEfficiency(8);
+            var investmentsEfficiency = IntermediateFormulas.F40InvestmentsEfficiency(8);
 
-            double nadb = 0;
+            double installationFactor = 0;
             // The capacity bands break at 25 and 50 mm.
             if (deltaIs <= 25)
             {
-                nadb = coatingIdSmallerZero ? 2 : 1;
+                installationFactor = coatingIdNotNegative ? 2 : 1;
             }
             else if (deltaIs > 25 && deltaIs <= 50)
             {
-                nadb = coatingIdSmallerZero ? 3 : 2;
+                installationFactor = coatingIdNotNegative ? 3 : 2;
             }
             else if (deltaIs > 50)
             {
-                nadb = coatingIdSmallerZero ? 4 : 3;
+                installationFactor = coatingIdNotNegative ? 4 : 3;
             }
 
-            var lpvi = IntermediateFormulas.F31InsulationGlueVolume(deltaIs, dN, 1);
-            var uz = IntermediateFormulas.F45ConstructionCost(
+            var glueVolume = IntermediateFormulas.F31InsulationGlueVolume(deltaIs, dN, 1);
+            var constructionCost = IntermediateFormulas.F45ConstructionCost(
                 IntermediateFormulas.F46InsulationCost(bV, IntermediateFormulas.F41PipeInsulationMaterialVolume(
                     dN, deltaIs)),
-                IntermediateFormulas.F47GlueCost(bKl, lpvi),
+                IntermediateFormulas.F47GlueCost(bKl, glueVolume),
                 IntermediateFormulas.F48TapeCost(bL, IntermediateFormulas.F33InsulationTapeLength(dN, deltaIs, 1)),
-                IntermediateFormulas.F49CleanerCost(bOch, IntermediateFormulas.F35CleanerVolume(lpvi, -1, -1)),
+                IntermediateFormulas.F49CleanerCost(bOch, IntermediateFormulas.F35CleanerVolume(glueVolume, -1, -1)),
                 IntermediateFormulas.F50CoatingCost(bPokr,
                     IntermediateFormulas.F36CoatingAreaForPipeInsulation(dN, deltaIs, 1)));
-            var suuzau = IntermediateFormulas.F44TotalCost(uz,
-                IntermediateFormulas.F51TransportationCost(kTr / 100, uz),
-                IntermediateFormulas.F52InstallationCost(nadb, 3.77, 1.56 * zP));
+            var totalCost = IntermediateFormulas.F44TotalCost(constructionCost,
+                IntermediateFormulas.F51TransportationCost(kTr / 100, constructionCost),
+                IntermediateFormulas.F52InstallationCost(installationFactor, 3.77, 1.56 * zP));
 
             // Only this call sets the result; the values worked out above are not passed into it.
             returnVal = F0CDefaultCapacity2(deltaIs, bV, dN, h, bKl, bL, bOch, bPokr, kTr, zP, bE, tV, tN, k, alphaN,
@@ -1055,38 +1055,38 @@ namespace SeldeZa.Calculations
             #endregion
 
             // True for zero and positive coatingId.
-            var coatingIdSmallerZero = coatingId >= 0;
+            var coatingIdNotNegative = coatingId >= 0;
             double returnVal;
 
             var investmentRecoveryTime = IntermediateFormulas.F39InsulationCostPerYear(0.1, 20);
-            var ie = IntermediateFormulas.F40InvestmentsEfficiency(8);
+            var investmentsEfficiency = IntermediateFormulas.F40InvestmentsEfficiency(8);
 
-            double nadb = 0;
+            double installationFactor = 0;
             if (deltaIs <= 25)
             {
-                nadb = coatingIdSmallerZero ? 2 : 1;
+                installationFactor = coatingIdNotNegative ? 2 : 1;
             }
             else if (deltaIs > 25 && deltaIs <= 50)
             {
-                nadb = coatingIdSmallerZero ? 3 : 2;
+                installationFactor = coatingIdNotNegative ? 3 : 2;
             }
             else if (deltaIs > 50)
             {
-                nadb = coatingIdSmallerZero ? 4 : 3;
+                installationFactor = coatingIdNotNegative ? 4 : 3;
             }
 
-            var lpvi = IntermediateFormulas.F31InsulationGlueVolume(deltaIs, dN, 1);
-            var uz = IntermediateFormulas.F45ConstructionCost(
+            var glueVolume = IntermediateFormulas.F31InsulationGlueVolume(deltaIs, dN, 1);
+            var constructionCost = IntermediateFormulas.F45ConstructionCost(
                 IntermediateFormulas.F46InsulationCost(bV, IntermediateFormulas.F41PipeInsulationMaterialVolume(
                     dN, deltaIs)),
-                IntermediateFormulas.F47GlueCost(bKl, lpvi),
+                IntermediateFormulas.F47GlueCost(bKl, glueVolume),
                 IntermediateFormulas.F48TapeCost(bL, IntermediateFormulas.F33InsulationTapeLength(dN, deltaIs, 1)),
-                IntermediateFormulas.F49CleanerCost(bOch, IntermediateFormulas.F35CleanerVolume(lpvi, -1, -1)),
+                IntermediateFormulas.F49CleanerCost(bOch, IntermediateFormulas.F35CleanerVolume(glueVolume, -1, -1)),
                 IntermediateFormulas.F50CoatingCost(bPokr,
                     IntermediateFormulas.F36CoatingAreaForPipeInsulation(dN, deltaIs, 1)));
-            var suuzau = IntermediateFormulas.F44TotalCost(uz,
-                IntermediateFormulas.F51TransportationCost(kTr / 100, uz),
-                IntermediateFormulas.F52InstallationCost(nadb, 3.77, 1.56 * zP));
+            var totalCost = IntermediateFormulas.F44TotalCost(constructionCost,
+                IntermediateFormulas.F51TransportationCost(kTr / 100, constructionCost),
+                IntermediateFormulas.F52InstallationCost(installationFactor, 3.77, 1.56 * zP));
 
             // Only this call sets the result.
             returnVal = F0CDefaultCapacity2(deltaIs, bV, dN, h, bKl, bL, bOch, bPokr, kTr, zP, bE, tV, tN, k, alphaN,
@@ -1178,14 +1178,14 @@ namespace SeldeZa.Calculations
 
             // Surface of the vessel in square metres: side wall plus half the disc area term, from
             // dN and h in mm.
-            var fvp = (3.14 * (dN / 1000) * (h / 1000)) + 3.14 * Math.Pow(dN / 1000, 2) / 2;
-            var fv = IntermediateFormulas.F20SubstanceVolume(h, dN);
+            var surfaceArea = (3.14 * (dN / 1000) * (h / 1000)) + 3.14 * Math.Pow(dN / 1000, 2) / 2;
+            var substanceVolume = IntermediateFormulas.F20SubstanceVolume(h, dN);
             // Mean excess of the fluid temperature over the surroundings during the cooling.
             var tsp = ((tVPrime + tVDoublePrime) / 2) - tN;
-            var r2 = 3.6 * tsp * z * fvp * k;
+            var r2 = 3.6 * tsp * z * surfaceArea * k;
 
             // Heat given up by the contents cooling from tVPrime to tVDoublePrime.
-            var r6 = fv * rhoV * cP * (tVPrime - tVDoublePrime);
+            var r6 = substanceVolume * rhoV * cP * (tVPrime - tVDoublePrime);
 
             var r7 = r2 / r6;
 
@@ -1203,12 +1203,12 @@ namespace SeldeZa.Calculations
             double tN, double rhoV
             , double cP, double alphaN, double z, double k, double h, double dN, double cN)
         {
-            var fvp = (3.14 * (dN / 1000) * (h / 1000)) + 3.14 * Math.Pow(dN / 1000, 2) / 2;
-            var fv = IntermediateFormulas.F20SubstanceVolume(h, dN);
+            var surfaceArea = (3.14 * (dN / 1000) * (h / 1000)) + 3.14 * Math.Pow(dN / 1000, 2) / 2;
+            var substanceVolume = IntermediateFormulas.F20SubstanceVolume(h, dN);
 
             // x is the total resistance divided by the time factor, from which the outlet
             // temperature is solved.
-            var x = (deltaIs / (1000 * lambdaIs) + 1 / alphaN - 0) / ((3.6 * z * fvp * k) / (fv * rhoV * cP));
+            var x = (deltaIs / (1000 * lambdaIs) + 1 / alphaN - 0) / ((3.6 * z * surfaceArea * k) / (substanceVolume * rhoV * cP));
             // Outlet temperature from the mean-temperature balance, e.g. x 1, tVPrime 60 and tN 20
             // give (60 + 40)/3 = 33.33.
             var r2 = (tVPrime * (2 * x - 1) + 2 * tN) / (1 + 2 * x);
@@ -1332,12 +1332,12 @@ namespace SeldeZa.Calculations
             double deltaIs;
 
             // Same vessel surface and volume terms as the indoor container method.
-            var fvp = (3.14 * (dN / 1000) * (h / 1000)) + 3.14 * Math.Pow(dN / 1000, 2) / 2;
-            var fv = IntermediateFormulas.F20SubstanceVolume(h, dN);
+            var surfaceArea = (3.14 * (dN / 1000) * (h / 1000)) + 3.14 * Math.Pow(dN / 1000, 2) / 2;
+            var substanceVolume = IntermediateFormulas.F20SubstanceVolume(h, dN);
             var tsp = ((tVPrime + tVDoublePrime) / 2) - tN;
-            var r2 = 3.6 * tsp * z * fvp * k;
+            var r2 = 3.6 * tsp * z * surfaceArea * k;
 
-            double r6 = fv * rhoV * cP * (tVPrime - tVDoublePrime);
+            double r6 = substanceVolume * rhoV * cP * (tVPrime - tVDoublePrime);
             var r7 = r2 / r6;
 
             var r8 = 1 / alphaN - 0;
@@ -1354,10 +1354,10 @@ namespace SeldeZa.Calculations
             , double cP, double alphaN, double z, double k, double h, double dN, double cN)
         {
             double r13;
-            double fvp = 3.14 * (dN / 1000) * (h / 1000) + 3.14 * Math.Pow(dN / 1000, 2) / 2;
-            double fv = IntermediateFormulas.F20SubstanceVolume(h, dN);
+            double surfaceArea = 3.14 * (dN / 1000) * (h / 1000) + 3.14 * Math.Pow(dN / 1000, 2) / 2;
+            double substanceVolume = IntermediateFormulas.F20SubstanceVolume(h, dN);
             // Total resistance over the time factor, used to solve for the outlet temperature.
-            r13 = (deltaIs / (1000 * lambdaIs) + 1 / alphaN - 0) / ((3.6 * z * fvp * k) / (fv * rhoV * cP));
+            r13 = (deltaIs / (1000 * lambdaIs) + 1 / alphaN - 0) / ((3.6 * z * surfaceArea * k) / (substanceVolume * rhoV * cP));
             var condUz0 = (tVPrime * (2 * r13 - 1) + 2 * tN) / (1 + 2 * r13);
 
             // Result is held at the surrounding temperature when the formula falls below it.
@@ -1382,58 +1382,58 @@ namespace SeldeZa.Calculations
             double kTr, double zP, double bE, double tV, double tN, double k, double alphaN, double lambdaIs, double z,
             double coatingId)
         {
-            var coatingIdSmallerZero = coatingId >= 0;
+            var coatingIdNotNegative = coatingId >= 0;
 
             var dictVal = new Dictionary<double, double>();
 
             var investmentRecoveryTime = IntermediateFormulas.F39InsulationCostPerYear(0.1, 20);
-            var ie = IntermediateFormulas.F40InvestmentsEfficiency(8);
+            var investmentsEfficiency = IntermediateFormulas.F40InvestmentsEfficiency(8);
 
-            var dnaRange = new List<int> { 3, 5, 10, 13, 15, 19, 20, 25, 30, 33, 35, 40, 45, 50, 53, 60 };
+            var stockThicknesses = new List<int> { 3, 5, 10, 13, 15, 19, 20, 25, 30, 33, 35, 40, 45, 50, 53, 60 };
 
             // Vessel surface in square metres from dN and h in millimetres.
-            var sn = 3.14 * dN * h * Math.Pow(10, -6) + 3.14 * Math.Pow(dN, 2) / 2 * Math.Pow(10, -6);
+            var surfaceArea = 3.14 * dN * h * Math.Pow(10, -6) + 3.14 * Math.Pow(dN, 2) / 2 * Math.Pow(10, -6);
             var zpPlusH = 1.56 * zP;
 
-            foreach (var deltaIsTest in dnaRange)
+            foreach (var deltaIsTest in stockThicknesses)
             {
-                double nadb = 0;
+                double installationFactor = 0;
                 // Capacity installation bands break at 25 and 50 mm; coatingId at or above zero
                 // gives the higher factor.
                 if (deltaIsTest <= 25)
                 {
-                    nadb = coatingIdSmallerZero ? 2 : 1;
+                    installationFactor = coatingIdNotNegative ? 2 : 1;
                 }
                 else if (deltaIsTest > 25 && deltaIsTest <= 50)
                 {
-                    nadb = coatingIdSmallerZero ? 3 : 2;
+                    installationFactor = coatingIdNotNegative ? 3 : 2;
                 }
                 else if (deltaIsTest > 50)
                 {
-                    nadb = coatingIdSmallerZero ? 4 : 3;
+                    installationFactor = coatingIdNotNegative ? 4 : 3;
                 }
 
                 // Glue, material, tape and coating amounts all scale with the surface; only
                 // material grows with thickness.
-                var aue = 0.275 * sn;
+                var glueVolume = 0.275 * surfaceArea;
                 // Dividing by 1000.0 keeps the integer thickness from being divided as an integer,
                 // e.g. 13 mm gives 0.013 and not 0.
-                var ge = 1.1 * sn * (deltaIsTest / 1000.0);
-                var cg = 2.6 * 1.1 * sn;
-                var te = 1.2 * sn;
+                var insulationVolume = 1.1 * surfaceArea * (deltaIsTest / 1000.0);
+                var tapeLength = 2.6 * 1.1 * surfaceArea;
+                var coatingArea = 1.2 * surfaceArea;
 
-                var zai = IntermediateFormulas.F46InsulationCost(bV, ge);
-                var kal = IntermediateFormulas.F47GlueCost(bKl, aue);
-                var lpl = IntermediateFormulas.F48TapeCost(bL, cg);
-                var bur = IntermediateFormulas.F49CleanerCost(bOch, IntermediateFormulas.F35CleanerVolume(aue, -1, -1));
-                var uzp = IntermediateFormulas.F50CoatingCost(bPokr, te);
-                var suuzau = IntermediateFormulas.F45ConstructionCost(zai, kal, lpl, bur, uzp);
-                var be = kTr / 100 * suuzau;
+                var insulationCost = IntermediateFormulas.F46InsulationCost(bV, insulationVolume);
+                var glueCost = IntermediateFormulas.F47GlueCost(bKl, glueVolume);
+                var tapeCost = IntermediateFormulas.F48TapeCost(bL, tapeLength);
+                var cleanerCost = IntermediateFormulas.F49CleanerCost(bOch, IntermediateFormulas.F35CleanerVolume(glueVolume, -1, -1));
+                var coatingCost = IntermediateFormulas.F50CoatingCost(bPokr, coatingArea);
+                var constructionCost = IntermediateFormulas.F45ConstructionCost(insulationCost, glueCost, tapeCost, cleanerCost, coatingCost);
+                var transportationCost = kTr / 100 * constructionCost;
                 // Installation cost here is worked inline rather than through F52InstallationCost.
-                var sumrr = nadb * (7.1 * zpPlusH) / 1760;
-                var sumuzrar = IntermediateFormulas.F44TotalCost(suuzau, be, sumrr);
+                var installationCost = installationFactor * (7.1 * zpPlusH) / 1760;
+                var totalCost = IntermediateFormulas.F44TotalCost(constructionCost, transportationCost, installationCost);
 
-                dictVal.Add(deltaIsTest, MainFormulas.FEfficiencyForCapacity(investmentRecoveryTime, ie, sumuzrar,
+                dictVal.Add(deltaIsTest, MainFormulas.FEfficiencyForCapacity(investmentRecoveryTime, investmentsEfficiency, totalCost,
                     bE, z, tV, tN, k, dN, deltaIsTest, alphaN, lambdaIs, 1000));
             }
 
@@ -1454,51 +1454,51 @@ namespace SeldeZa.Calculations
             double kTr, double zP, double bE, double tV, double tN, double k, double alphaN, double lambdaIs, double z,
             double coatingId)
         {
-            var coatingIdSmallerZero = coatingId >= 0;
+            var coatingIdNotNegative = coatingId >= 0;
 
             var dictVal = new Dictionary<double, double>();
 
             var investmentRecoveryTime = IntermediateFormulas.F39InsulationCostPerYear(0.1, 20);
-            var ie = IntermediateFormulas.F40InvestmentsEfficiency(8);
+            var investmentsEfficiency = IntermediateFormulas.F40InvestmentsEfficiency(8);
 
-            var dnaRange = new List<int> { 3, 5, 10, 13, 15, 19, 20, 25, 30, 33, 35, 40, 45, 50, 53, 60 };
+            var stockThicknesses = new List<int> { 3, 5, 10, 13, 15, 19, 20, 25, 30, 33, 35, 40, 45, 50, 53, 60 };
 
-            var sn = 3.14 * dN * h * Math.Pow(10, -6) + 3.14 * Math.Pow(dN, 2) / 2 * Math.Pow(10, -6);
+            var surfaceArea = 3.14 * dN * h * Math.Pow(10, -6) + 3.14 * Math.Pow(dN, 2) / 2 * Math.Pow(10, -6);
             var zpPlusH = 1.56 * zP;
 
-            foreach (var deltaIsTest in dnaRange)
+            foreach (var deltaIsTest in stockThicknesses)
             {
-                double nadb = 0;
+                double installationFactor = 0;
                 if (deltaIsTest <= 25)
                 {
-                    nadb = coatingIdSmallerZero ? 2 : 1;
+                    installationFactor = coatingIdNotNegative ? 2 : 1;
                 }
                 else if (deltaIsTest > 25 && deltaIsTest <= 50)
                 {
-                    nadb = coatingIdSmallerZero ? 3 : 2;
+                    installationFactor = coatingIdNotNegative ? 3 : 2;
                 }
                 else if (deltaIsTest > 50)
                 {
-                    nadb = coatingIdSmallerZero ? 4 : 3;
+                    installationFactor = coatingIdNotNegative ? 4 : 3;
                 }
 
-                var aue = 0.275 * sn;
+                var glueVolume = 0.275 * surfaceArea;
                 // Division by 1000.0 avoids integer division of the thickness.
-                var ge = 1.1 * sn * (deltaIsTest / 1000.0);
-                var cg = 2.6 * 1.1 * sn;
-                var te = 1.2 * sn;
+                var insulationVolume = 1.1 * surfaceArea * (deltaIsTest / 1000.0);
+                var tapeLength = 2.6 * 1.1 * surfaceArea;
+                var coatingArea = 1.2 * surfaceArea;
 
-                var suuzau = IntermediateFormulas.F45ConstructionCost(
-                    IntermediateFormulas.F46InsulationCost(bV, ge),
-                    IntermediateFormulas.F47GlueCost(bKl, aue),
-                    IntermediateFormulas.F48TapeCost(bL, cg),
-                    IntermediateFormulas.F49CleanerCost(bOch, IntermediateFormulas.F35CleanerVolume(aue, -1, -1)),
-                    IntermediateFormulas.F50CoatingCost(bPokr, te));
-                var be = kTr / 100 * suuzau;
-                var sumrr = nadb * (7.1 * zpPlusH) / 1760;
-                var sumuzrar = IntermediateFormulas.F44TotalCost(suuzau, be, sumrr);
+                var constructionCost = IntermediateFormulas.F45ConstructionCost(
+                    IntermediateFormulas.F46InsulationCost(bV, insulationVolume),
+                    IntermediateFormulas.F47GlueCost(bKl, glueVolume),
+                    IntermediateFormulas.F48TapeCost(bL, tapeLength),
+                    IntermediateFormulas.F49CleanerCost(bOch, IntermediateFormulas.F35CleanerVolume(glueVolume, -1, -1)),
+                    IntermediateFormulas.F50CoatingCost(bPokr, coatingArea));
+                var transportationCost = kTr / 100 * constructionCost;
+                var installationCost = installationFactor * (7.1 * zpPlusH) / 1760;
+                var totalCost = IntermediateFormulas.F44TotalCost(constructionCost, transportationCost, installationCost);
 
-                dictVal.Add(deltaIsTest, MainFormulas.FEfficiencyForCapacity(investmentRecoveryTime, ie, sumuzrar,
+                dictVal.Add(deltaIsTest, MainFormulas.FEfficiencyForCapacity(investmentRecoveryTime, investmentsEfficiency, totalCost,
                     bE, z, tV, tN, k, dN, deltaIsTest, alphaN, lambdaIs, 1000));
             }
 
@@ -1539,17 +1539,17 @@ namespace SeldeZa.Calculations
         {
             // True for zero and positive coatingId, which selects the higher installation factor
             // in every band.
-            var coatingIdSmallerZero = coatingId >= 0;
+            var coatingIdNotNegative = coatingId >= 0;
 
             var dictVal = new Dictionary<double, double>();
 
             var investmentRecoveryTime = IntermediateFormulas.F39InsulationCostPerYear(0.1, 20);
-            var ie = IntermediateFormulas.F40InvestmentsEfficiency(8);
+            var investmentsEfficiency = IntermediateFormulas.F40InvestmentsEfficiency(8);
             // Whole millimetres from 1 to 322 are tried, so the thickness found is always an
             // integer.
             for (var deltaIsTest = 1; deltaIsTest <= 322; deltaIsTest++)
             {
-                double nadb = 0;
+                double installationFactor = 0;
                 // Band limits for the installation factor depend on fluid temperature and pipe
                 // diameter: up to 95 degrees they change with dN, above it one table applies.
                 if (tV <= 95)
@@ -1559,60 +1559,60 @@ namespace SeldeZa.Calculations
                     {
                         if (deltaIsTest <= 40)
                         {
-                            nadb = coatingIdSmallerZero ? 2 : 1;
+                            installationFactor = coatingIdNotNegative ? 2 : 1;
                         }
                         else if (deltaIsTest > 40 && deltaIsTest <= 65)
                         {
-                            nadb = coatingIdSmallerZero ? 3 : 2;
+                            installationFactor = coatingIdNotNegative ? 3 : 2;
                         }
                         else if (deltaIsTest > 65)
                         {
-                            nadb = coatingIdSmallerZero ? 4 : 3;
+                            installationFactor = coatingIdNotNegative ? 4 : 3;
                         }
                     }
                     else if (dN <= 114)
                     {
                         if (deltaIsTest <= 25)
                         {
-                            nadb = coatingIdSmallerZero ? 2 : 1;
+                            installationFactor = coatingIdNotNegative ? 2 : 1;
                         }
                         else if (deltaIsTest > 25 && deltaIsTest <= 50)
                         {
-                            nadb = coatingIdSmallerZero ? 3 : 2;
+                            installationFactor = coatingIdNotNegative ? 3 : 2;
                         }
                         else if (deltaIsTest > 50)
                         {
-                            nadb = coatingIdSmallerZero ? 4 : 3;
+                            installationFactor = coatingIdNotNegative ? 4 : 3;
                         }
                     }
                     else if (dN <= 160)
                     {
                         if (deltaIsTest <= 20)
                         {
-                            nadb = coatingIdSmallerZero ? 2 : 1;
+                            installationFactor = coatingIdNotNegative ? 2 : 1;
                         }
                         else if (deltaIsTest > 20 && deltaIsTest <= 45)
                         {
-                            nadb = coatingIdSmallerZero ? 3 : 2;
+                            installationFactor = coatingIdNotNegative ? 3 : 2;
                         }
                         else if (deltaIsTest > 45)
                         {
-                            nadb = coatingIdSmallerZero ? 4 : 3;
+                            installationFactor = coatingIdNotNegative ? 4 : 3;
                         }
                     }
                     else
                     {
                         if (deltaIsTest <= 25)
                         {
-                            nadb = coatingIdSmallerZero ? 2 : 1;
+                            installationFactor = coatingIdNotNegative ? 2 : 1;
                         }
                         else if (deltaIsTest > 25 && deltaIsTest <= 50)
                         {
-                            nadb = coatingIdSmallerZero ? 3 : 2;
+                            installationFactor = coatingIdNotNegative ? 3 : 2;
                         }
                         else if (deltaIsTest > 50)
                         {
-                            nadb = coatingIdSmallerZero ? 4 : 3;
+                            installationFactor = coatingIdNotNegative ? 4 : 3;
                         }
                     }
                 }
@@ -1620,37 +1620,37 @@ namespace SeldeZa.Calculations
                 {
                     if (deltaIsTest <= 25)
                     {
-                        nadb = coatingIdSmallerZero ? 2 : 1;
+                        installationFactor = coatingIdNotNegative ? 2 : 1;
                     }
                     else if (deltaIsTest > 25 && deltaIsTest <= 50)
                     {
-                        nadb = coatingIdSmallerZero ? 3 : 2;
+                        installationFactor = coatingIdNotNegative ? 3 : 2;
                     }
                     else if (deltaIsTest > 50)
                     {
-                        nadb = coatingIdSmallerZero ? 4 : 3;
+                        installationFactor = coatingIdNotNegative ? 4 : 3;
                     }
                 }
 
-                var lpvi = IntermediateFormulas.F31InsulationGlueVolume(deltaIsTest, dN, 1);
-                var zai = IntermediateFormulas.F46InsulationCost(bV,
+                var glueVolume = IntermediateFormulas.F31InsulationGlueVolume(deltaIsTest, dN, 1);
+                var insulationCost = IntermediateFormulas.F46InsulationCost(bV,
                     IntermediateFormulas.F41PipeInsulationMaterialVolume(
                         dN,
                         deltaIsTest));
-                var kal = IntermediateFormulas.F47GlueCost(bKl, lpvi);
-                var de7 = IntermediateFormulas.F33InsulationTapeLength(dN, deltaIsTest, 1);
-                var lpl = IntermediateFormulas.F48TapeCost(bL, de7);
-                var by15 = IntermediateFormulas.F35CleanerVolume(lpvi, -1, -1);
-                var bur = IntermediateFormulas.F49CleanerCost(bOch, by15);
-                var du7 = IntermediateFormulas.F36CoatingAreaForPipeInsulation(dN, deltaIsTest, 1);
-                var uzp = IntermediateFormulas.F50CoatingCost(bPokr, du7);
-                var suuzau = IntermediateFormulas.F45ConstructionCost(zai, kal, lpl, bur, uzp);
-                var be = IntermediateFormulas.F51TransportationCost(kTr / 100, suuzau);
-                var sumrr = IntermediateFormulas.F52InstallationCost(nadb, 3.77, 1.56 * zP);
-                var sumuzrar = IntermediateFormulas.F44TotalCost(suuzau, be, sumrr);
+                var glueCost = IntermediateFormulas.F47GlueCost(bKl, glueVolume);
+                var tapeLength = IntermediateFormulas.F33InsulationTapeLength(dN, deltaIsTest, 1);
+                var tapeCost = IntermediateFormulas.F48TapeCost(bL, tapeLength);
+                var cleanerVolume = IntermediateFormulas.F35CleanerVolume(glueVolume, -1, -1);
+                var cleanerCost = IntermediateFormulas.F49CleanerCost(bOch, cleanerVolume);
+                var coatingArea = IntermediateFormulas.F36CoatingAreaForPipeInsulation(dN, deltaIsTest, 1);
+                var coatingCost = IntermediateFormulas.F50CoatingCost(bPokr, coatingArea);
+                var constructionCost = IntermediateFormulas.F45ConstructionCost(insulationCost, glueCost, tapeCost, cleanerCost, coatingCost);
+                var transportationCost = IntermediateFormulas.F51TransportationCost(kTr / 100, constructionCost);
+                var installationCost = IntermediateFormulas.F52InstallationCost(installationFactor, 3.77, 1.56 * zP);
+                var totalCost = IntermediateFormulas.F44TotalCost(constructionCost, transportationCost, installationCost);
 
-                dictVal.Add(deltaIsTest, MainFormulas.F0CEfficiencyForCylindricalSurface(investmentRecoveryTime, ie,
-                    sumuzrar,
+                dictVal.Add(deltaIsTest, MainFormulas.F0CEfficiencyForCylindricalSurface(investmentRecoveryTime, investmentsEfficiency,
+                    totalCost,
                     bE, z, tV, tN, k, dN, deltaIsTest, alphaN, lambdaIs, 1000, lambdaSt, deltaSt));
             }
 
@@ -1668,55 +1668,55 @@ namespace SeldeZa.Calculations
 
         /// <summary>
         /// Capacity cost search: material, glue, tape and coating are priced directly on the
-        /// surface fvp, and installation uses 7.1 in place of 3.77.
+        /// surfaceArea, and installation uses 7.1 in place of 3.77.
         /// </summary>
         private KeyValuePair<double, double> F0CDefaultCapacity(double bV, double dN, double h, double bKl, double bL,
             double bOch, double bPokr,
             double kTr, double zP, double bE, double tV, double tN, double k, double alphaN, double lambdaIs,
             double z, double coatingId)
         {
-            var coatingIdSmallerZero = coatingId >= 0;
+            var coatingIdNotNegative = coatingId >= 0;
 
             var dictVal = new Dictionary<double, double>();
 
             var investmentRecoveryTime = IntermediateFormulas.F39InsulationCostPerYear(0.1, 20);
-            var ie = IntermediateFormulas.F40InvestmentsEfficiency(8);
+            var investmentsEfficiency = IntermediateFormulas.F40InvestmentsEfficiency(8);
 
-            var fvp = (3.14 * (dN / 1000) * (h / 1000)) + 3.14 *
+            var surfaceArea = (3.14 * (dN / 1000) * (h / 1000)) + 3.14 *
                 Math.Pow(dN / 1000, 2) / 2;
 
-            var dnaRange = new List<double> { 3, 5, 10, 13, 15, 19, 20, 25, 30, 33, 35, 40, 45, 50, 53, 60 };
+            var stockThicknesses = new List<double> { 3, 5, 10, 13, 15, 19, 20, 25, 30, 33, 35, 40, 45, 50, 53, 60 };
 
-            foreach (var deltaIs in dnaRange)
+            foreach (var deltaIs in stockThicknesses)
             {
-                double nadb = 0;
+                double installationFactor = 0;
                 if (deltaIs <= 25)
                 {
-                    nadb = coatingIdSmallerZero ? 2 : 1;
+                    installationFactor = coatingIdNotNegative ? 2 : 1;
                 }
                 else if (deltaIs > 25 && deltaIs <= 50)
                 {
-                    nadb = coatingIdSmallerZero ? 3 : 2;
+                    installationFactor = coatingIdNotNegative ? 3 : 2;
                 }
                 else if (deltaIs > 50)
                 {
-                    nadb = coatingIdSmallerZero ? 4 : 3;
+                    installationFactor = coatingIdNotNegative ? 4 : 3;
                 }
 
-                var aue = 0.275 * fvp;
+                var glueVolume = 0.275 * surfaceArea;
                 // deltaIs is a double here, so the division by 1000 is not an integer one.
-                var ge = 1.1 * fvp * (deltaIs / 1000);
-                var zai = bV * ge;
-                var kal = bKl * aue;
-                var lpl = bL * 2.6 * 1.1 * fvp;
-                var bur = IntermediateFormulas.F49CleanerCost(bOch, IntermediateFormulas.F35CleanerVolume(aue, -1, -1));
-                var uzp = bPokr * 1.2 * fvp;
-                var suuzau = IntermediateFormulas.F45ConstructionCost(zai, kal, lpl, bur, uzp);
-                var be = IntermediateFormulas.F51TransportationCost(kTr / 100, suuzau);
-                var sumrr = IntermediateFormulas.F52InstallationCost(nadb, 7.1, 1.56 * zP);
-                var sumuzrar = IntermediateFormulas.F44TotalCost(suuzau, be, sumrr);
+                var insulationVolume = 1.1 * surfaceArea * (deltaIs / 1000);
+                var insulationCost = bV * insulationVolume;
+                var glueCost = bKl * glueVolume;
+                var tapeCost = bL * 2.6 * 1.1 * surfaceArea;
+                var cleanerCost = IntermediateFormulas.F49CleanerCost(bOch, IntermediateFormulas.F35CleanerVolume(glueVolume, -1, -1));
+                var coatingCost = bPokr * 1.2 * surfaceArea;
+                var constructionCost = IntermediateFormulas.F45ConstructionCost(insulationCost, glueCost, tapeCost, cleanerCost, coatingCost);
+                var transportationCost = IntermediateFormulas.F51TransportationCost(kTr / 100, constructionCost);
+                var installationCost = IntermediateFormulas.F52InstallationCost(installationFactor, 7.1, 1.56 * zP);
+                var totalCost = IntermediateFormulas.F44TotalCost(constructionCost, transportationCost, installationCost);
 
-                dictVal.Add(deltaIs, MainFormulas.FEfficiencyForCapacity(investmentRecoveryTime, ie, sumuzrar,
+                dictVal.Add(deltaIs, MainFormulas.FEfficiencyForCapacity(investmentRecoveryTime, investmentsEfficiency, totalCost,
                     bE, z, tV, tN, k, dN, deltaIs, alphaN, lambdaIs, 1000));
             }
 
@@ -1740,45 +1740,45 @@ namespace SeldeZa.Calculations
             double z,
             double coatingId)
         {
-            var coatingIdSmallerZero = coatingId >= 0;
+            var coatingIdNotNegative = coatingId >= 0;
 
             var investmentRecoveryTime = IntermediateFormulas.F39InsulationCostPerYear(0.1, 20);
-            var ie = IntermediateFormulas.F40InvestmentsEfficiency(8);
+            var investmentsEfficiency = IntermediateFormulas.F40InvestmentsEfficiency(8);
 
-            var fvp = (3.14 * (dN / 1000) * (h / 1000)) + 3.14 *
+            var surfaceArea = (3.14 * (dN / 1000) * (h / 1000)) + 3.14 *
                 Math.Pow(dN / 1000, 2) / 2;
 
             var deltaIs = deltaIsVal;
-            double nadb = 0;
+            double installationFactor = 0;
             if (deltaIs <= 25)
             {
-                nadb = coatingIdSmallerZero ? 2 : 1;
+                installationFactor = coatingIdNotNegative ? 2 : 1;
             }
             else if (deltaIs > 25 && deltaIs <= 50)
             {
-                nadb = coatingIdSmallerZero ? 3 : 2;
+                installationFactor = coatingIdNotNegative ? 3 : 2;
             }
             else if (deltaIs > 50)
             {
-                nadb = coatingIdSmallerZero ? 4 : 3;
+                installationFactor = coatingIdNotNegative ? 4 : 3;
             }
 
-            var aue = 0.275 * fvp;
-            var ge = 1.1 * fvp * (deltaIs / 1000);
-            var zai = bV * ge;
-            var kal = bKl * aue;
-            var lpl = bL * 2.6 * 1.1 * fvp;
-            var bur = IntermediateFormulas.F49CleanerCost(bOch, IntermediateFormulas.F35CleanerVolume(aue, -1, -1));
-            var uzp = bPokr * 1.2 * fvp;
-            var suuzau = IntermediateFormulas.F45ConstructionCost(zai, kal, lpl, bur, uzp);
-            var be = IntermediateFormulas.F51TransportationCost(kTr / 100, suuzau);
-            var sumrr = IntermediateFormulas.F52InstallationCost(nadb, 7.1, 1.56 * zP);
-            var sumuzrar = IntermediateFormulas.F44TotalCost(suuzau, be, sumrr);
+            var glueVolume = 0.275 * surfaceArea;
+            var insulationVolume = 1.1 * surfaceArea * (deltaIs / 1000);
+            var insulationCost = bV * insulationVolume;
+            var glueCost = bKl * glueVolume;
+            var tapeCost = bL * 2.6 * 1.1 * surfaceArea;
+            var cleanerCost = IntermediateFormulas.F49CleanerCost(bOch, IntermediateFormulas.F35CleanerVolume(glueVolume, -1, -1));
+            var coatingCost = bPokr * 1.2 * surfaceArea;
+            var constructionCost = IntermediateFormulas.F45ConstructionCost(insulationCost, glueCost, tapeCost, cleanerCost, coatingCost);
+            var transportationCost = IntermediateFormulas.F51TransportationCost(kTr / 100, constructionCost);
+            var installationCost = IntermediateFormulas.F52InstallationCost(installationFactor, 7.1, 1.56 * zP);
+            var totalCost = IntermediateFormulas.F44TotalCost(constructionCost, transportationCost, installationCost);
 
             var dictVal = new Dictionary<double, double>
             {
                 {
-                    deltaIs, MainFormulas.FEfficiencyForCapacity(investmentRecoveryTime, ie, sumuzrar,
+                    deltaIs, MainFormulas.FEfficiencyForCapacity(investmentRecoveryTime, investmentsEfficiency, totalCost,
                         bE, z, tV, tN, k, dN, deltaIs, alphaN, lambdaIs, 1000)
                 }
             };
@@ -1797,48 +1797,48 @@ namespace SeldeZa.Calculations
             double z,
             double coatingId)
         {
-            var coatingIdSmallerZero = coatingId >= 0;
+            var coatingIdNotNegative = coatingId >= 0;
 
             var dictVal = new Dictionary<double, double>();
 
             var investmentRecoveryTime = IntermediateFormulas.F39InsulationCostPerYear(0.1, 20);
-            var ie = IntermediateFormulas.F40InvestmentsEfficiency(8);
+            var investmentsEfficiency = IntermediateFormulas.F40InvestmentsEfficiency(8);
 
-            double fvp = (3.14 * (dN / 1000) * (h / 1000)) + 3.14 *
+            double surfaceArea = (3.14 * (dN / 1000) * (h / 1000)) + 3.14 *
                 Math.Pow(dN / 1000, 2) / 2;
 
-            var dnaRange = new List<double> { 3, 5, 10, 13, 15, 19, 20, 25, 30, 33, 35, 40, 45, 50, 53, 60 };
+            var stockThicknesses = new List<double> { 3, 5, 10, 13, 15, 19, 20, 25, 30, 33, 35, 40, 45, 50, 53, 60 };
 
-            foreach (var deltaIs in dnaRange)
+            foreach (var deltaIs in stockThicknesses)
             {
-                double nadb = 0;
+                double installationFactor = 0;
                 if (deltaIs <= 25)
                 {
-                    nadb = coatingIdSmallerZero ? 2 : 1;
+                    installationFactor = coatingIdNotNegative ? 2 : 1;
                 }
                 else if (deltaIs > 25 && deltaIs <= 50)
                 {
-                    nadb = coatingIdSmallerZero ? 3 : 2;
+                    installationFactor = coatingIdNotNegative ? 3 : 2;
                 }
                 else if (deltaIs > 50)
                 {
-                    nadb = coatingIdSmallerZero ? 4 : 3;
+                    installationFactor = coatingIdNotNegative ? 4 : 3;
                 }
 
-                double aue = 0.275 * fvp;
-                double ge = 1.1 * fvp * (deltaIs / 1000);
-                double zai = bV * ge;
-                double kal = bKl * aue;
-                double lpl = bL * 2.6 * 1.1 * fvp;
-                double bur = IntermediateFormulas.F49CleanerCost(bOch,
-                    IntermediateFormulas.F35CleanerVolume(aue, -1, -1));
-                double uzp = bPokr * 1.2 * fvp;
-                double suuzau = IntermediateFormulas.F45ConstructionCost(zai, kal, lpl, bur, uzp);
-                double be = IntermediateFormulas.F51TransportationCost(kTr / 100, suuzau);
-                double sumrr = IntermediateFormulas.F52InstallationCost(nadb, 7.1, 1.56 * zP);
-                double sumuzrar = IntermediateFormulas.F44TotalCost(suuzau, be, sumrr);
+                double glueVolume = 0.275 * surfaceArea;
+                double insulationVolume = 1.1 * surfaceArea * (deltaIs / 1000);
+                double insulationCost = bV * insulationVolume;
+                double glueCost = bKl * glueVolume;
+                double tapeCost = bL * 2.6 * 1.1 * surfaceArea;
+                double cleanerCost = IntermediateFormulas.F49CleanerCost(bOch,
+                    IntermediateFormulas.F35CleanerVolume(glueVolume, -1, -1));
+                double coatingCost = bPokr * 1.2 * surfaceArea;
+                double constructionCost = IntermediateFormulas.F45ConstructionCost(insulationCost, glueCost, tapeCost, cleanerCost, coatingCost);
+                double transportationCost = IntermediateFormulas.F51TransportationCost(kTr / 100, constructionCost);
+                double installationCost = IntermediateFormulas.F52InstallationCost(installationFactor, 7.1, 1.56 * zP);
+                double totalCost = IntermediateFormulas.F44TotalCost(constructionCost, transportationCost, installationCost);
 
-                dictVal.Add(deltaIs, MainFormulas.FEfficiencyForCapacity(investmentRecoveryTime, ie, sumuzrar,
+                dictVal.Add(deltaIs, MainFormulas.FEfficiencyForCapacity(investmentRecoveryTime, investmentsEfficiency, totalCost,
                     bE, z, tV, tN, k, dN, deltaIs, alphaN, lambdaIs, 1000));
             }
 
@@ -1913,10 +1913,10 @@ namespace SeldeZa.Calculations
         {
             var dictVal = new Dictionary<double, double>();
             // A ratio of 2 or more picks the first formula variant.
-            var p3 = (tVPrime - tN) / (tVDoublePrime - tN) >= 2;
+            var useLogFormula = (tVPrime - tN) / (tVDoublePrime - tN) >= 2;
             for (var i = 0.1; i <= 322; i += 0.1)
             {
-                if (p3)
+                if (useLogFormula)
                 {
                     dictVal.Add(i, MainFormulas.F4C1SubstanceTemperatureChangeForPipeline1(k, l, tVPrime, tVDoublePrime,
                         tN,
@@ -1999,10 +1999,10 @@ namespace SeldeZa.Calculations
             double gM, double cP, double alphaN, double dN, double lambdaIs, double deltaSt, double lambdaSt)
         {
             var dictVal = new Dictionary<double, double>();
-            var p3 = (tVPrime - tN) / (tVDoublePrime - tN) >= 2;
+            var useLogFormula = (tVPrime - tN) / (tVDoublePrime - tN) >= 2;
             for (var i = 0.1; i <= 322; i += 0.1)
             {
-                if (p3)
+                if (useLogFormula)
                 {
                     dictVal.Add(i, MainFormulas.F4C1SubstanceTemperatureChangeForPipeline1(k, l, tVPrime, tVDoublePrime,
                         tN,
@@ -2053,10 +2053,10 @@ namespace SeldeZa.Calculations
         {
             var dictVal = new Dictionary<double, double>();
             // A ratio of 2 or more picks the first formula variant.
-            var p3 = (tVPrime - tN) / (tVDoublePrime - tN) >= 2;
+            var useLogFormula = (tVPrime - tN) / (tVDoublePrime - tN) >= 2;
             for (var i = 0.1; i <= 322; i += 0.1)
             {
-                if (p3)
+                if (useLogFormula)
                 {
                     dictVal.Add(i, MainFormulas.F4C1SubstanceTemperatureChangeForPipeline1(k, l, tVPrime, tVDoublePrime,
                         tN,
@@ -2099,10 +2099,10 @@ namespace SeldeZa.Calculations
         {
             var dictVal = new Dictionary<double, double>();
             // A ratio of 2 or more picks the first formula variant.
-            var p3 = (tVPrime - tN) / (tVDoublePrime - tN) >= 2;
+            var useLogFormula = (tVPrime - tN) / (tVDoublePrime - tN) >= 2;
             for (var i = 0.1; i <= 322; i += 0.1)
             {
-                if (p3)
+                if (useLogFormula)
                 {
                     dictVal.Add(i, MainFormulas.F4C1SubstanceTemperatureChangeForPipeline1(k, l, tVPrime, tVDoublePrime,
                         tN,
@@ -2326,10 +2326,10 @@ namespace SeldeZa.Calculations
         {
             var dictVal = new Dictionary<double, double>();
             // A ratio of 2 or more picks the first formula variant.
-            var p3 = (tVPrime - tN) / (tVDoublePrime - tN) >= 2;
+            var useLogFormula = (tVPrime - tN) / (tVDoublePrime - tN) >= 2;
             for (var i = 0.1; i <= 322; i += 0.1)
             {
-                if (p3)
+                if (useLogFormula)
                 {
                     dictVal.Add(i, MainFormulas.F4C1SubstanceTemperatureChangeForPipeline1(k, l, tVPrime, tVDoublePrime,
                         tN,
@@ -2373,8 +2373,8 @@ namespace SeldeZa.Calculations
             double deltaIs;
 
             // Cross-section in square metres from b and h in mm, e.g. 400 by 200 gives 0.08.
-            var fv = b * h / 1000000; // в метрах квадратных
-            var uvah = MainFormulas.F66AirFlowRateDuctWork(gM, rhoV, fv);
+            var crossSectionArea = b * h / 1000000; // в метрах квадратных
+            var airVelocity = MainFormulas.F66AirFlowRateDuctWork(gM, rhoV, crossSectionArea);
 
             var r1 = MainFormulas.F63LeftSideForRectulandarDuctWork(k, tVPrime, tVDoublePrime, tN, gM, cP, l, b, h);
 
@@ -2384,8 +2384,8 @@ namespace SeldeZa.Calculations
             var r3 = MainFormulas.F64AboveAmountOfSubstanceToMeterLengthOfPipeline(gM, rhoV, l);
 
             // Air property as a linear function of the mean of inlet and outside temperatures.
-            var nV15 = 0.0244 + 0.00007 * ((tVPrime + tN) / 2);
-            var r4 = 0.018 * Math.Pow((uvah * d * 1000) / r3, 0.8) * (nV15 / d * 1000);
+            var lambda15 = 0.0244 + 0.00007 * ((tVPrime + tN) / 2);
+            var r4 = 0.018 * Math.Pow((airVelocity * d * 1000) / r3, 0.8) * (lambda15 / d * 1000);
 
             IntermediateFormulas.F20SubstanceVolume(h, b);
 
@@ -2403,18 +2403,18 @@ namespace SeldeZa.Calculations
             double tN, double rhoV, double cP,
             double alphaN, double gM, double k, double h, double b, double l, double deltaIs)
         {
-            var fv = b * h / 1000000; // в метрах квадратных
+            var crossSectionArea = b * h / 1000000; // в метрах квадратных
             var gMVal = gM;
 
             // gM above 100 is passed to F66AirFlowRateDuctWork; smaller values are turned into
-            // 3600·rhoV·gM·fv, e.g. 5 with rhoV 1.2 and fv 0.08 gives 1728.
+            // 3600·rhoV·gM·crossSectionArea, e.g. 5 with rhoV 1.2 and an area of 0.08 gives 1728.
             if (gM > 100)
             {
-                gMVal = MainFormulas.F66AirFlowRateDuctWork(gM, rhoV, fv);
+                gMVal = MainFormulas.F66AirFlowRateDuctWork(gM, rhoV, crossSectionArea);
             }
             else
             {
-                gM = 3600 * rhoV * gM * fv;
+                gM = 3600 * rhoV * gM * crossSectionArea;
             }
 
             var r1 = MainFormulas.F63LeftSideForRectulandarDuctWorkReverse(k, tVPrime, tN, gM, cP, l, b, h);
@@ -2424,8 +2424,8 @@ namespace SeldeZa.Calculations
 
             var r3 = MainFormulas.F64AboveAmountOfSubstanceToMeterLengthOfPipeline(gM, rhoV, l);
 
-            var nV15 = 0.0244 + 0.00007 * ((tVPrime + tN) / 2);
-            var r4 = 0.018 * Math.Pow((gMVal * d * 1000) / r3, 0.8) * (nV15 / d * 1000);
+            var lambda15 = 0.0244 + 0.00007 * ((tVPrime + tN) / 2);
+            var r4 = 0.018 * Math.Pow((gMVal * d * 1000) / r3, 0.8) * (lambda15 / d * 1000);
 
             // Total resistance over the left side, used to solve for the outlet temperature.
             var x = ((1 / alphaN) + (deltaIs / 1000) / lambdaIs + 1 / r4 + 0.00003125) / r1;
@@ -2441,13 +2441,13 @@ namespace SeldeZa.Calculations
             var deltaIsVal = 0.0;
 
             // Round duct cross-section in square metres from dN in mm.
-            var fv = 3.14 * Math.Pow(dN, 2) / 4 / 1000000; // в метрах квадратных
-            var uvah = MainFormulas.F66AirFlowRateDuctWork(gM, rhoV, fv);
+            var crossSectionArea = 3.14 * Math.Pow(dN, 2) / 4 / 1000000; // в метрах квадратных
+            var airVelocity = MainFormulas.F66AirFlowRateDuctWork(gM, rhoV, crossSectionArea);
 
             var r2 = gM / rhoV / l;
 
-            var nV15 = 0.0244 + 0.00007 * ((tVPrime + tN) / 2);
-            var r3 = 0.018 * (Math.Pow((uvah * dN * 1000) / r2, 0.8) * (nV15 / dN * 1000));
+            var lambda15 = 0.0244 + 0.00007 * ((tVPrime + tN) / 2);
+            var r3 = 0.018 * (Math.Pow((airVelocity * dN * 1000) / r2, 0.8) * (lambda15 / dN * 1000));
             r3 = 1000;
 
             // Heat lost along length l at the mean excess temperature, over the heat the air gives
@@ -2487,13 +2487,13 @@ namespace SeldeZa.Calculations
             double tN, double rhoV, double cP, double alphaN,
             double gM, double k, double dN, double l, double deltaIs)
         {
-            var fv = 3.14 * Math.Pow(dN, 2) / 4 / 1000000; // в метрах квадратных
-            var uvah = MainFormulas.F66AirFlowRateDuctWork(gM, rhoV, fv);
+            var crossSectionArea = 3.14 * Math.Pow(dN, 2) / 4 / 1000000; // в метрах квадратных
+            var airVelocity = MainFormulas.F66AirFlowRateDuctWork(gM, rhoV, crossSectionArea);
 
             // Air amount per metre of duct from mass flow and density.
             var r1 = gM / rhoV / l;
-            var nV15 = 0.0244 + 0.00007 * ((tVPrime + tN) / 2);
-            var r2 = 0.018 * (Math.Pow((uvah * dN * 1000) / r1, 0.8) * (nV15 / dN * 1000));
+            var lambda15 = 0.0244 + 0.00007 * ((tVPrime + tN) / 2);
+            var r2 = 0.018 * (Math.Pow((airVelocity * dN * 1000) / r1, 0.8) * (lambda15 / dN * 1000));
 
             var r4 = 1 / (alphaN * 3.14 * ((dN + 2 * deltaIs) / 1000)) +
                      1 / (6.28 * lambdaIs) * Math.Log((dN + 2 * deltaIs) / dN) +
@@ -3164,10 +3164,10 @@ namespace SeldeZa.Calculations
         {
             var dictVal = new Dictionary<double, double>();
             // A ratio of 2 or more picks the first formula variant.
-            var p3 = (tVPrime - tN) / (tVDoublePrime - tN) >= 2;
+            var useLogFormula = (tVPrime - tN) / (tVDoublePrime - tN) >= 2;
             for (var i = 0.1; i <= 322; i += 0.1)
             {
-                if (p3)
+                if (useLogFormula)
                 {
                     dictVal.Add(i, MainFormulas.F4C1SubstanceTemperatureChangeForPipeline1(k, l, tVPrime, tVDoublePrime,
                         tN,
@@ -3372,10 +3372,10 @@ namespace SeldeZa.Calculations
         {
             var dictVal = new Dictionary<double, double>();
             // A ratio of 2 or more picks the first formula variant.
-            var p3 = (tVPrime - tN) / (tVDoublePrime - tN) >= 2;
+            var useLogFormula = (tVPrime - tN) / (tVDoublePrime - tN) >= 2;
             for (var i = 0.1; i <= 322; i += 0.1)
             {
-                if (p3)
+                if (useLogFormula)
                 {
                     dictVal.Add(i, MainFormulas.F4C1SubstanceTemperatureChangeForPipeline1(k, l, tVPrime, tVDoublePrime,
                         tN,
@@ -3534,12 +3534,12 @@ namespace SeldeZa.Calculations
             , double cP, double alphaN, double z, double k, double h, double dN, double cN)
         {
             // Surface in square metres and volume in cubic metres from h and dN in millimetres.
-            var fvp = 3.14 * h * dN / 1000000 + 3.14 * Math.Pow(dN, 2) / 2 / 1000000;
-            var fv = 3.14 * h * Math.Pow(dN, 2) / 4 / Math.Pow(10, 9);
+            var surfaceArea = 3.14 * h * dN / 1000000 + 3.14 * Math.Pow(dN, 2) / 2 / 1000000;
+            var substanceVolume = 3.14 * h * Math.Pow(dN, 2) / 4 / Math.Pow(10, 9);
             // Heat lost over time z at the mean excess temperature, over the heat given up by the
             // contents.
-            var r18 = 3.6 * z * fvp * k * ((tVPrime + tVDoublePrime) / 2 - tN);
-            var r13 = fv * rhoV * cP * (tVPrime - tVDoublePrime);
+            var r18 = 3.6 * z * surfaceArea * k * ((tVPrime + tVDoublePrime) / 2 - tN);
+            var r13 = substanceVolume * rhoV * cP * (tVPrime - tVDoublePrime);
             var r11 = r18 / r13;
             var r10 = 1 / alphaN - 0;
             var r9 = r11 - r10;
@@ -3553,9 +3553,9 @@ namespace SeldeZa.Calculations
             double tVPrime, double tN, double rhoV
             , double cP, double alphaN, double z, double k, double h, double dN, double cN)
         {
-            var fvp = 3.14 * h * dN / 1000000 + 3.14 * Math.Pow(dN, 2) / 2 / 1000000;
-            var fv = 3.14 * h * Math.Pow(dN, 2) / 4 / Math.Pow(10, 9);
-            var r11 = (deltaIs / (1000 * lambdaIs) + 1 / alphaN - 0) / ((3.6 * z * fvp * k) / (fv * rhoV * cP));
+            var surfaceArea = 3.14 * h * dN / 1000000 + 3.14 * Math.Pow(dN, 2) / 2 / 1000000;
+            var substanceVolume = 3.14 * h * Math.Pow(dN, 2) / 4 / Math.Pow(10, 9);
+            var r11 = (deltaIs / (1000 * lambdaIs) + 1 / alphaN - 0) / ((3.6 * z * surfaceArea * k) / (substanceVolume * rhoV * cP));
 
 
             // Outlet temperature solved from the mean-temperature balance.
@@ -3632,10 +3632,10 @@ namespace SeldeZa.Calculations
             double tVDoublePrime, double tN, double rhoV,
             double cP, double alphaN, double z, double k, double h, double dN, double cN)
         {
-            var fvp = 3.14 * h * dN / 1000000 + 3.14 * Math.Pow(dN, 2) / 2 / 1000000;
-            var fv = 3.14 * h * Math.Pow(dN, 2) / 4 / Math.Pow(10, 9);
-            var r18 = 3.6 * z * fvp * k * ((tVPrime + tVDoublePrime) / 2 - tN);
-            var r13 = fv * rhoV * cP * (tVPrime - tVDoublePrime);
+            var surfaceArea = 3.14 * h * dN / 1000000 + 3.14 * Math.Pow(dN, 2) / 2 / 1000000;
+            var substanceVolume = 3.14 * h * Math.Pow(dN, 2) / 4 / Math.Pow(10, 9);
+            var r18 = 3.6 * z * surfaceArea * k * ((tVPrime + tVDoublePrime) / 2 - tN);
+            var r13 = substanceVolume * rhoV * cP * (tVPrime - tVDoublePrime);
             var r11 = r18 / r13;
             var r10 = 1 / alphaN - 0;
             var r9 = r11 - r10;
@@ -3649,9 +3649,9 @@ namespace SeldeZa.Calculations
             double tVPrime, double tN, double rhoV,
             double cP, double alphaN, double z, double k, double h, double dN, double cN)
         {
-            var fvp = 3.14 * h * dN / 1000000 + 3.14 * Math.Pow(dN, 2) / 2 / 1000000;
-            var fv = 3.14 * h * Math.Pow(dN, 2) / 4 / Math.Pow(10, 9);
-            var r11 = (deltaIs / (1000 * lambdaIs) + 1 / alphaN - 0) / ((3.6 * z * fvp * k) / (fv * rhoV * cP));
+            var surfaceArea = 3.14 * h * dN / 1000000 + 3.14 * Math.Pow(dN, 2) / 2 / 1000000;
+            var substanceVolume = 3.14 * h * Math.Pow(dN, 2) / 4 / Math.Pow(10, 9);
+            var r11 = (deltaIs / (1000 * lambdaIs) + 1 / alphaN - 0) / ((3.6 * z * surfaceArea * k) / (substanceVolume * rhoV * cP));
 
             // Held at tN above.
             var t = (2 * r11 * tVPrime - tVPrime + 2 * tN) / (2 * r11 + 1);
@@ -3718,10 +3718,10 @@ namespace SeldeZa.Calculations
             double tVDoublePrime, double tN, double rhoV, double cP,
             double alphaN, double z, double k, double h, double dN, double cN, double omega)
         {
-            var fvp = 3.14 * h * dN / 1000000 + 3.14 * Math.Pow(dN, 2) / 2 / 1000000;
-            var fv = 3.14 * h * Math.Pow(dN, 2) / 4 / Math.Pow(10, 9);
-            var r18 = 3.6 * z * fvp * k * ((tVPrime + tVDoublePrime) / 2 - tN);
-            var r13 = fv * rhoV * cP * (tVPrime - tVDoublePrime);
+            var surfaceArea = 3.14 * h * dN / 1000000 + 3.14 * Math.Pow(dN, 2) / 2 / 1000000;
+            var substanceVolume = 3.14 * h * Math.Pow(dN, 2) / 4 / Math.Pow(10, 9);
+            var r18 = 3.6 * z * surfaceArea * k * ((tVPrime + tVDoublePrime) / 2 - tN);
+            var r13 = substanceVolume * rhoV * cP * (tVPrime - tVDoublePrime);
             var r11 = r18 / r13;
             var r10 = 1 / alphaN - 0;
             var r9 = r11 - r10;
@@ -3735,9 +3735,9 @@ namespace SeldeZa.Calculations
             double tVPrime, double tN, double rhoV,
             double cP, double alphaN, double z, double k, double h, double dN, double cN)
         {
-            var fvp = 3.14 * h * dN / 1000000 + 3.14 * Math.Pow(dN, 2) / 2 / 1000000;
-            var fv = 3.14 * h * Math.Pow(dN, 2) / 4 / Math.Pow(10, 9);
-            var r11 = (deltaIs / (1000 * lambdaIs) + 1 / alphaN - 0) / ((3.6 * z * fvp * k) / (fv * rhoV * cP));
+            var surfaceArea = 3.14 * h * dN / 1000000 + 3.14 * Math.Pow(dN, 2) / 2 / 1000000;
+            var substanceVolume = 3.14 * h * Math.Pow(dN, 2) / 4 / Math.Pow(10, 9);
+            var r11 = (deltaIs / (1000 * lambdaIs) + 1 / alphaN - 0) / ((3.6 * z * surfaceArea * k) / (substanceVolume * rhoV * cP));
 
             // Outlet temperature from the mean-temperature balance, held at tN below.
             var t = (2 * r11 * tVPrime - tVPrime + 2 * tN) / (2 * r11 + 1);
@@ -3762,50 +3762,50 @@ namespace SeldeZa.Calculations
             double bOch, double bPokr,
             double kTr, double zP, double tN, double coatingId)
         {
-            var coatingIdSmallerZero = coatingId >= 0;
+            var coatingIdNotNegative = coatingId >= 0;
 
             var dictVal = new Dictionary<double, double>();
 
             var investmentRecoveryTime = IntermediateFormulas.F39InsulationCostPerYear(0.1, 20);
-            var ie = IntermediateFormulas.F40InvestmentsEfficiency(8);
+            var investmentsEfficiency = IntermediateFormulas.F40InvestmentsEfficiency(8);
 
-            var nadb = 0.0;
+            var installationFactor = 0.0;
             for (var deltaIsTest = 1; deltaIsTest <= 322; deltaIsTest++)
             {
                 if (deltaIsTest <= 25)
                 {
-                    nadb = coatingIdSmallerZero ? 2 : 1;
+                    installationFactor = coatingIdNotNegative ? 2 : 1;
                 }
                 else if (deltaIsTest <= 50)
                 {
-                    nadb = coatingIdSmallerZero ? 3 : 2;
+                    installationFactor = coatingIdNotNegative ? 3 : 2;
                 }
                 else
                 {
-                    nadb = coatingIdSmallerZero ? 4 : 3;
+                    installationFactor = coatingIdNotNegative ? 4 : 3;
                 }
 
-                var lpvi = IntermediateFormulas.F31InsulationGlueVolume(deltaIsTest, dN, 1);
-                var zai = IntermediateFormulas.F46InsulationCost(bV,
+                var glueVolume = IntermediateFormulas.F31InsulationGlueVolume(deltaIsTest, dN, 1);
+                var insulationCost = IntermediateFormulas.F46InsulationCost(bV,
                     IntermediateFormulas.F41PipeInsulationMaterialVolume(
                         dN,
                         deltaIsTest));
-                var kal = IntermediateFormulas.F47GlueCost(bKl, lpvi);
-                var de7 = IntermediateFormulas.F33InsulationTapeLength(dN, deltaIsTest, 1);
-                var lpl = IntermediateFormulas.F48TapeCost(bL, de7);
-                var by15 = IntermediateFormulas.F35CleanerVolume(lpvi, -1, -1);
-                var bur = IntermediateFormulas.F49CleanerCost(bOch, by15);
-                var du7 = IntermediateFormulas.F36CoatingAreaForPipeInsulation(dN, deltaIsTest, 1);
-                var uzp = IntermediateFormulas.F50CoatingCost(bPokr, du7);
-                var suuzau = IntermediateFormulas.F45ConstructionCost(zai, kal, lpl, bur, uzp);
-                var be = IntermediateFormulas.F51TransportationCost(kTr / 100, suuzau);
-                var sumrr = IntermediateFormulas.F52InstallationCost(nadb, 3.77, 1.56 * zP);
-                var sumuzrar = IntermediateFormulas.F44TotalCost(suuzau, be, sumrr);
+                var glueCost = IntermediateFormulas.F47GlueCost(bKl, glueVolume);
+                var tapeLength = IntermediateFormulas.F33InsulationTapeLength(dN, deltaIsTest, 1);
+                var tapeCost = IntermediateFormulas.F48TapeCost(bL, tapeLength);
+                var cleanerVolume = IntermediateFormulas.F35CleanerVolume(glueVolume, -1, -1);
+                var cleanerCost = IntermediateFormulas.F49CleanerCost(bOch, cleanerVolume);
+                var coatingArea = IntermediateFormulas.F36CoatingAreaForPipeInsulation(dN, deltaIsTest, 1);
+                var coatingCost = IntermediateFormulas.F50CoatingCost(bPokr, coatingArea);
+                var constructionCost = IntermediateFormulas.F45ConstructionCost(insulationCost, glueCost, tapeCost, cleanerCost, coatingCost);
+                var transportationCost = IntermediateFormulas.F51TransportationCost(kTr / 100, constructionCost);
+                var installationCost = IntermediateFormulas.F52InstallationCost(installationFactor, 3.77, 1.56 * zP);
+                var totalCost = IntermediateFormulas.F44TotalCost(constructionCost, transportationCost, installationCost);
 
                 // (recovery + efficiency factor) times total cost gives the yearly cost per
                 // thickness.
                 dictVal.Add((double)deltaIsTest,
-                    (investmentRecoveryTime + ie) * sumuzrar);
+                    (investmentRecoveryTime + investmentsEfficiency) * totalCost);
             }
 
             return dictVal;
@@ -3856,53 +3856,53 @@ namespace SeldeZa.Calculations
             double bL, double bOch, double bPokr,
             double kTr, double zP, double tN, double coatingId)
         {
-            var coatingIdSmallerZero = coatingId >= 0;
+            var coatingIdNotNegative = coatingId >= 0;
 
             var dictVal = new Dictionary<double, double>();
 
             var investmentRecoveryTime = IntermediateFormulas.F39InsulationCostPerYear(0.1, 20);
-            var ie = IntermediateFormulas.F40InvestmentsEfficiency(8);
+            var investmentsEfficiency = IntermediateFormulas.F40InvestmentsEfficiency(8);
 
-            var fvp = (3.14 * dN * h * Math.Pow(10, -6) + 3.14 * Math.Pow(dN, 2) / 2 * Math.Pow(10, -6));
+            var surfaceArea = (3.14 * dN * h * Math.Pow(10, -6) + 3.14 * Math.Pow(dN, 2) / 2 * Math.Pow(10, -6));
             var zpPlusH = 1.56 * zP;
 
-            var ge = 1.1 * fvp;
+            var insulationArea = 1.1 * surfaceArea;
 
-            var nadb = 0.0;
+            var installationFactor = 0.0;
 
             for (var deltaIsTest = 1; deltaIsTest <= 322; deltaIsTest++)
             {
                 if (deltaIsTest <= 25)
                 {
-                    nadb = coatingIdSmallerZero ? 2 : 1;
+                    installationFactor = coatingIdNotNegative ? 2 : 1;
                 }
                 else if (deltaIsTest <= 50)
                 {
-                    nadb = coatingIdSmallerZero ? 3 : 2;
+                    installationFactor = coatingIdNotNegative ? 3 : 2;
                 }
                 else
                 {
-                    nadb = coatingIdSmallerZero ? 4 : 3;
+                    installationFactor = coatingIdNotNegative ? 4 : 3;
                 }
 
-                double ge1 = 1.1 * fvp * (deltaIsTest / 1000.0);
-                double fvk = 2.6 * 1.1 * fvp;
-                double te = 1.2 * fvp;
-                // Glue here is 0.25 of 1.1·fvp, not the 0.275·fvp used in the capacity searches.
-                double aue = 0.25 * ge;
+                double insulationVolume = 1.1 * surfaceArea * (deltaIsTest / 1000.0);
+                double tapeLength = 2.6 * 1.1 * surfaceArea;
+                double coatingArea = 1.2 * surfaceArea;
+                // Glue here is 0.25 of 1.1·surfaceArea, not the 0.275·surfaceArea used in the capacity searches.
+                double glueVolume = 0.25 * insulationArea;
 
-                double zai = IntermediateFormulas.F46InsulationCost(bV, ge1);
-                double kal = IntermediateFormulas.F47GlueCost(bKl, aue);
-                double lpl = IntermediateFormulas.F48TapeCost(bL, fvk);
-                double bur = IntermediateFormulas.F49CleanerCost(bOch,
-                    IntermediateFormulas.F35CleanerVolume(aue, -1, -1));
-                double uzp = IntermediateFormulas.F50CoatingCost(bPokr, te);
-                double suuzau = IntermediateFormulas.F45ConstructionCost(zai, kal, lpl, bur, uzp);
-                double be = kTr / 100 * suuzau;
-                double sumrr = nadb * (7.1 * zpPlusH) / 1760;
-                double sumuzrar = IntermediateFormulas.F44TotalCost(suuzau, be, sumrr);
+                double insulationCost = IntermediateFormulas.F46InsulationCost(bV, insulationVolume);
+                double glueCost = IntermediateFormulas.F47GlueCost(bKl, glueVolume);
+                double tapeCost = IntermediateFormulas.F48TapeCost(bL, tapeLength);
+                double cleanerCost = IntermediateFormulas.F49CleanerCost(bOch,
+                    IntermediateFormulas.F35CleanerVolume(glueVolume, -1, -1));
+                double coatingCost = IntermediateFormulas.F50CoatingCost(bPokr, coatingArea);
+                double constructionCost = IntermediateFormulas.F45ConstructionCost(insulationCost, glueCost, tapeCost, cleanerCost, coatingCost);
+                double transportationCost = kTr / 100 * constructionCost;
+                double installationCost = installationFactor * (7.1 * zpPlusH) / 1760;
+                double totalCost = IntermediateFormulas.F44TotalCost(constructionCost, transportationCost, installationCost);
 
-                dictVal.Add((double)deltaIsTest, (investmentRecoveryTime + ie) * sumuzrar);
+                dictVal.Add((double)deltaIsTest, (investmentRecoveryTime + investmentsEfficiency) * totalCost);
             }
 
             return dictVal;
