@@ -311,8 +311,8 @@ namespace SeldeZa.Calculations
 
             #endregion
 
-            // Despite the name, this is true for zero and positive coatingId; it then selects the
-            // higher installation factor in each band.
+            // True for zero and positive coatingId; it then selects the higher installation factor
+            // in each band.
             var coatingIdNotNegative = coatingId >= 0;
 
             // The fixed arguments 0.1 and 20, and 8 below, are the same in every cost method of

@@ -40,12 +40,11 @@ namespace SeldeZa.Calculations
         /// <returns> результат выполнения формулы </returns>
         public double VolumePipe1M(double Thickness, double InnerDiameter)
         {
-            // Despite its name, Rout holds the outer diameter in metres, not a radius, so pi*d*d/4
-            // below is a cross-section area.
-            var Rout = ((InnerDiameter / 1000) + (Thickness / 1000 * 2));
+            // The outer diameter in metres, so pi*d*d/4 below is a cross-section area.
+            var outerDiameter = ((InnerDiameter / 1000) + (Thickness / 1000 * 2));
             // Annulus area per metre of pipe, which equals volume per metre. Example: inner 100
             // mm, thickness 10 mm gives pi*(0.12^2-0.1^2)/4 = 0.003456, so 0.0035 after rounding.
-            var Volume = (Math.PI * (Rout * Rout) / 4) - (Math.PI * ((InnerDiameter / 1000) * (InnerDiameter / 1000)) / 4);
+            var Volume = (Math.PI * (outerDiameter * outerDiameter) / 4) - (Math.PI * ((InnerDiameter / 1000) * (InnerDiameter / 1000)) / 4);
             var Result = Math.Round(Volume, 4);
             return Result;
         }
@@ -637,8 +636,8 @@ namespace SeldeZa.Calculations
                 return 0.002 * quantity;
             else
             {
-                var F = 3.454 * length * ((dNMax + 2 * deltaIs) / 1000);
-                return 0.0057 * F;
+                var Sti = 3.454 * length * ((dNMax + 2 * deltaIs) / 1000);
+                return 0.0057 * Sti;
             }
         }
         /// <summary> Формула F75, группа формул №0 (Заявка 244326 Расчет количества Тэрминалов для переходников концентрических) </summary>
