@@ -3804,7 +3804,7 @@ namespace SeldeZa.Calculations
 
                 // (recovery + efficiency factor) times total cost gives the yearly cost per
                 // thickness.
-                dictVal.Add((double)deltaIsTest,
+                dictVal.Add(deltaIsTest,
                     (investmentRecoveryTime + investmentsEfficiency) * totalCost);
             }
 
@@ -3817,10 +3817,10 @@ namespace SeldeZa.Calculations
         public Dictionary<double, double> GetKeyPairForTwoGraphPipeline(double dN, double tV, double tN, double k,
             double alphaN, double lambdaIs, double lambdaSt, double deltaSt, double z, double coatingId, double bE)
         {
-            var r4 = 1 / (3141.592653589793 * ((dN - 2 * deltaSt) / 1000));
-            var r5 = 1 / (6.283185307179586 *
+            var r4 = 1 / (1000 * Math.PI * ((dN - 2 * deltaSt) / 1000));
+            var r5 = 1 / (2 * Math.PI *
                           lambdaSt) *
-                     Math.Log(dN / (dN - 2 * deltaSt), 2.718281828459045);
+                     Math.Log(dN / (dN - 2 * deltaSt), Math.E);
 
 
             // For any lambdaSt other than -1 the wall term is worked again with 6.28.
@@ -3838,12 +3838,12 @@ namespace SeldeZa.Calculations
 
             for (var i = 1; i <= 322; i++)
             {
-                var r6 = 1 / (alphaN * 3.141592653589793 * ((dN + 2 * i) / 1000));
-                var r7 = 1 / (6.283185307179586 * lambdaIs) * Math.Log((dN + 2 * i) / dN, 2.718281828459045);
+                var r6 = 1 / (alphaN * Math.PI * ((dN + 2 * i) / 1000));
+                var r7 = 1 / (2 * Math.PI * lambdaIs) * Math.Log((dN + 2 * i) / dN, Math.E);
                 var q = r8 / (r6 + r7 + r4 + r5);
                 var x = r1 * q;
 
-                dictOutput.Add((double)i, x);
+                dictOutput.Add(i, x);
             }
 
             return dictOutput;
@@ -3902,7 +3902,7 @@ namespace SeldeZa.Calculations
                 double installationCost = installationFactor * (7.1 * zpPlusH) / 1760;
                 double totalCost = IntermediateFormulas.F44TotalCost(constructionCost, transportationCost, installationCost);
 
-                dictVal.Add((double)deltaIsTest, (investmentRecoveryTime + investmentsEfficiency) * totalCost);
+                dictVal.Add(deltaIsTest, (investmentRecoveryTime + investmentsEfficiency) * totalCost);
             }
 
             return dictVal;
@@ -3930,7 +3930,7 @@ namespace SeldeZa.Calculations
                 var r5 = r4 / (r3 + r2 + r17);
                 var r6 = r1 * r5;
 
-                dictOutput.Add((double)i, r6);
+                dictOutput.Add(i, r6);
             }
 
             return dictOutput;
