@@ -1208,7 +1208,7 @@ namespace SeldeZa.Calculations
 
             // x is the total resistance divided by the time factor, from which the outlet
             // temperature is solved.
-            var x = (deltaIs / (1000 * lambdaIs) + 1 / alphaN - 0) / ((3.6 * z * surfaceArea * k) / (substanceVolume * rhoV * cP));
+            var x = (deltaIs / (1000 * lambdaIs) + 1 / alphaN) / ((3.6 * z * surfaceArea * k) / (substanceVolume * rhoV * cP));
             // Outlet temperature from the mean-temperature balance, e.g. x 1, tVPrime 60 and tN 20
             // give (60 + 40)/3 = 33.33.
             var r2 = (tVPrime * (2 * x - 1) + 2 * tN) / (1 + 2 * x);
@@ -1357,7 +1357,7 @@ namespace SeldeZa.Calculations
             double surfaceArea = 3.14 * (dN / 1000) * (h / 1000) + 3.14 * Math.Pow(dN / 1000, 2) / 2;
             double substanceVolume = IntermediateFormulas.F20SubstanceVolume(h, dN);
             // Total resistance over the time factor, used to solve for the outlet temperature.
-            r13 = (deltaIs / (1000 * lambdaIs) + 1 / alphaN - 0) / ((3.6 * z * surfaceArea * k) / (substanceVolume * rhoV * cP));
+            r13 = (deltaIs / (1000 * lambdaIs) + 1 / alphaN) / ((3.6 * z * surfaceArea * k) / (substanceVolume * rhoV * cP));
             var condUz0 = (tVPrime * (2 * r13 - 1) + 2 * tN) / (1 + 2 * r13);
 
             // Result is held at the surrounding temperature when the formula falls below it.
@@ -2821,7 +2821,7 @@ namespace SeldeZa.Calculations
 
             // Total resistance needed for the norm qL.
             var r4 = (tV - tN) * k / qL;
-            var r5 = 1 / (3140 * ((dN - 0) / 1000)) + 1 / (6.28 * lambdaIs) * Math.Log(dN / (dN - 0));
+            var r5 = 1 / (3140 * (dN / 1000)) + 1 / (6.28 * lambdaIs) * Math.Log(dN / dN);
             var r6 = r4 - r5;
             // Scans 0 to 120 mm for the first outer and insulation resistances reaching the
             // remaining part to two places; 0 if none does.
@@ -2845,10 +2845,10 @@ namespace SeldeZa.Calculations
             var r9 = (tV - tN) * k;
             var r10 = 1 / (alphaN * 3.14 * ((dN + 2 * deltaIs) / 1000)) +
                       1 / (6.28 * lambdaIs) * Math.Log((dN + 2 * deltaIs) / dN);
-            var r12 = 1 / (3140 * ((dN - 0) / 1000));
+            var r12 = 1 / (3140 * (dN / 1000));
             // Air property at the mean temperature, used here as the wall conductivity term.
             var lambda15 = 0.0244 + (tV + tN) / 2 * 0.00007;
-            var r14 = 1 / (6.28 * lambda15) * Math.Log(dN / (dN - 0));
+            var r14 = 1 / (6.28 * lambda15) * Math.Log(dN / dN);
             var r15 = r10 + r12 + r14;
 
             return Math.Round((r9 / r15), 2);
@@ -2890,7 +2890,7 @@ namespace SeldeZa.Calculations
         {
             // Needed total resistance for flux qF.
             var r9 = (tV - tN) * k / qF;
-            var r10 = 1 / (3140 * ((d - 0) / 1000)) + 0.0035073935856786104 * Math.Log(d / (d - 0));
+            var r10 = 1 / (3140 * (d / 1000)) + 0.0035073935856786104 * Math.Log(d / d);
             var r11 = r9 - r10;
             double deltaIs = 0;
 
@@ -3049,7 +3049,7 @@ namespace SeldeZa.Calculations
             double dN, double lambdaIs, double alphaN)
         {
             // Inner surface term from alphaV and the bore in metres.
-            var x = alphaV * 3.14 * ((dN - 0) / 1000);
+            var x = alphaV * 3.14 * (dN / 1000);
             var r2 = 1 / (6.28 * lambdaIs) * Math.Log((dN + 2 * deltaIs) / dN);
             var r3 = 0.0035073935856786104 * Math.Log(dN / (dN - 1));
             var r4 = 1 / (6.28 * alphaN * (dN + 2 * deltaIs));
@@ -3555,7 +3555,7 @@ namespace SeldeZa.Calculations
         {
             var surfaceArea = 3.14 * h * dN / 1000000 + 3.14 * Math.Pow(dN, 2) / 2 / 1000000;
             var substanceVolume = 3.14 * h * Math.Pow(dN, 2) / 4 / Math.Pow(10, 9);
-            var r11 = (deltaIs / (1000 * lambdaIs) + 1 / alphaN - 0) / ((3.6 * z * surfaceArea * k) / (substanceVolume * rhoV * cP));
+            var r11 = (deltaIs / (1000 * lambdaIs) + 1 / alphaN) / ((3.6 * z * surfaceArea * k) / (substanceVolume * rhoV * cP));
 
 
             // Outlet temperature solved from the mean-temperature balance.
@@ -3651,7 +3651,7 @@ namespace SeldeZa.Calculations
         {
             var surfaceArea = 3.14 * h * dN / 1000000 + 3.14 * Math.Pow(dN, 2) / 2 / 1000000;
             var substanceVolume = 3.14 * h * Math.Pow(dN, 2) / 4 / Math.Pow(10, 9);
-            var r11 = (deltaIs / (1000 * lambdaIs) + 1 / alphaN - 0) / ((3.6 * z * surfaceArea * k) / (substanceVolume * rhoV * cP));
+            var r11 = (deltaIs / (1000 * lambdaIs) + 1 / alphaN) / ((3.6 * z * surfaceArea * k) / (substanceVolume * rhoV * cP));
 
             // Held at tN above.
             var t = (2 * r11 * tVPrime - tVPrime + 2 * tN) / (2 * r11 + 1);
@@ -3737,7 +3737,7 @@ namespace SeldeZa.Calculations
         {
             var surfaceArea = 3.14 * h * dN / 1000000 + 3.14 * Math.Pow(dN, 2) / 2 / 1000000;
             var substanceVolume = 3.14 * h * Math.Pow(dN, 2) / 4 / Math.Pow(10, 9);
-            var r11 = (deltaIs / (1000 * lambdaIs) + 1 / alphaN - 0) / ((3.6 * z * surfaceArea * k) / (substanceVolume * rhoV * cP));
+            var r11 = (deltaIs / (1000 * lambdaIs) + 1 / alphaN) / ((3.6 * z * surfaceArea * k) / (substanceVolume * rhoV * cP));
 
             // Outlet temperature from the mean-temperature balance, held at tN below.
             var t = (2 * r11 * tVPrime - tVPrime + 2 * tN) / (2 * r11 + 1);
