@@ -1733,7 +1733,7 @@ namespace SeldeZa.Calculations
         /// Same cost chain as F0CDefaultCapacity for a single given thickness; the one-entry
         /// dictionary is looked up by the same key, so the pair always exists.
         /// </summary>
-        private KeyValuePair<double, double> F0CDefaultCapacity2(double deltaIsVal, double bV, double dN, double h,
+        private KeyValuePair<double, double> F0CDefaultCapacity2(double deltaIs, double bV, double dN, double h,
             double bKl, double bL,
             double bOch, double bPokr,
             double kTr, double zP, double bE, double tV, double tN, double k, double alphaN, double lambdaIs,
@@ -1748,7 +1748,6 @@ namespace SeldeZa.Calculations
             var surfaceArea = (3.14 * (dN / 1000) * (h / 1000)) + 3.14 *
                 Math.Pow(dN / 1000, 2) / 2;
 
-            var deltaIs = deltaIsVal;
             double installationFactor = 0;
             if (deltaIs <= 25)
             {
@@ -1783,7 +1782,7 @@ namespace SeldeZa.Calculations
                 }
             };
 
-            return dictVal.First(r => r.Key == deltaIsVal);
+            return dictVal.First(r => r.Key == deltaIs);
         }
 
         /// <summary>
@@ -2383,11 +2382,9 @@ namespace SeldeZa.Calculations
 
             var r3 = MainFormulas.F64AboveAmountOfSubstanceToMeterLengthOfPipeline(gM, rhoV, l);
 
-            // Air property as a linear function of the mean of inlet and outside temperatures.
+            // Air conductivity as a linear function of the mean of inlet and outside temperatures.
             var lambda15 = 0.0244 + 0.00007 * ((tVPrime + tN) / 2);
             var r4 = 0.018 * Math.Pow((airVelocity * d * 1000) / r3, 0.8) * (lambda15 / d * 1000);
-
-            IntermediateFormulas.F20SubstanceVolume(h, b);
 
             // Required insulation resistance: left side minus outer, inner and the fixed wall term
             // 0.00003125.

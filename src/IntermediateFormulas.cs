@@ -390,9 +390,8 @@ namespace SeldeZa.Calculations
         /// <returns> результат выполнения формулы </returns>
         public double F31InsulationGlueVolume(double deltaIs, double dN, double l)
         {
-            // The thickness is rounded to 0.1 mm before use, in both terms. The trailing /1 has no
-            // effect.
-            return 0.54 * (Math.Round(deltaIs, 1) / 1000 + 0.785 * (Math.Pow((dN + 2 * Math.Round(deltaIs, 1)) / 1000, 2) - Math.Pow(dN / 1000, 2))) * l / 1;
+            // The thickness is rounded to 0.1 mm before use, in both terms.
+            return 0.54 * (Math.Round(deltaIs, 1) / 1000 + 0.785 * (Math.Pow((dN + 2 * Math.Round(deltaIs, 1)) / 1000, 2) - Math.Pow(dN / 1000, 2))) * l;
         }
 
         /// <summary> Формула F33, группа формул №0 (Расчет теплоизоляции) </summary>

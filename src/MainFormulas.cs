@@ -153,8 +153,9 @@ namespace SeldeZa.Calculations
             var a1 = 2 * (tV - tZ) * vL * rhoV * cP / (tV + tZ - 2 * tN);
             // a5 and a6 take the inner film coefficient and steel conductivity as fixed 1000 and 1
             // respectively.
-            var a2 = (kZ * vL * rhoV * rV / (tZ - tN));             var a3 = 1 / (alphaN * 3.14 * ((dN + deltaIs * 2) / 1000));
-            var a4 = (1) / (2 * 3.14 * lambdaIs) * Math.Log((dN + 2 * deltaIs) / dN);
+            var a2 = (kZ * vL * rhoV * rV / (tZ - tN));
+            var a3 = 1 / (alphaN * 3.14 * ((dN + deltaIs * 2) / 1000));
+            var a4 = 1 / (2 * 3.14 * lambdaIs) * Math.Log((dN + 2 * deltaIs) / dN);
             var a5 = 1 / (3140 * ((dN - 2 * deltaSt) / 1000));
             var a6 = 1 / (2 * 3.14) * Math.Log(dN / (dN - 2 * deltaSt));
             // Time in hours: stored heat times resistance over k*3.6.
