@@ -1358,15 +1358,15 @@ namespace SeldeZa.Calculations
             double substanceVolume = IntermediateFormulas.F20SubstanceVolume(h, dN);
             // Total resistance over the time factor, used to solve for the outlet temperature.
             r13 = (deltaIs / (1000 * lambdaIs) + 1 / alphaN) / ((3.6 * z * surfaceArea * k) / (substanceVolume * rhoV * cP));
-            var condUz0 = (tVPrime * (2 * r13 - 1) + 2 * tN) / (1 + 2 * r13);
+            var outletTemperature = (tVPrime * (2 * r13 - 1) + 2 * tN) / (1 + 2 * r13);
 
             // Result is held at the surrounding temperature when the formula falls below it.
-            if (condUz0 < tN)
+            if (outletTemperature < tN)
             {
-                condUz0 = tN;
+                outletTemperature = tN;
             }
 
-            return Math.Round(condUz0, 2);
+            return Math.Round(outletTemperature, 2);
         }
 
         #endregion
@@ -2071,8 +2071,8 @@ namespace SeldeZa.Calculations
                 }
             }
 
-            var decreaseInC3 = Math.Round(dictVal.OrderBy(r => r.Value).First().Key, 2);
-            return IsolationRound(decreaseInC3, "water");
+            var deltaIsVal = Math.Round(dictVal.OrderBy(r => r.Value).First().Key, 2);
+            return IsolationRound(deltaIsVal, "water");
         }
 
         public double FWaterSupplyConduitIndoorsHotterTemperatureChangeReverse(double deltaIs, double k, double l,
