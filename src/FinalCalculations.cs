@@ -3022,14 +3022,14 @@ namespace SeldeZa.Calculations
             // surface.
             var testVal = (tR - tN) / (tV - tR);
 
-            var nV15 = 0.0033879929529746573;
+            var wallResistance = 0.0033879929529746573;
             // Scans in 0.01 mm steps for the first ratio within 0.003 of the target or above it;
             // 0 if none is found.
             for (var i = 0.1; i <= 322; i += 0.01)
             {
                 var r1 = 1 / (6.28 * lambdaIs) * Math.Log((dTR + 2 * i) / dTR);
                 var r2 = 1 / (6.28 * alphaN * (dTR + 2 * i));
-                var r5 = 3.14 * alphaV * (dTR / 1000) * (r1 + nV15 - r2);
+                var r5 = 3.14 * alphaV * (dTR / 1000) * (r1 + wallResistance - r2);
 
                 if (Math.Round(testVal, 3) - Math.Round(r5, 3) < 0.003)
                 {
