@@ -3885,7 +3885,8 @@ namespace SeldeZa.Calculations
                 double insulationVolume = 1.1 * surfaceArea * (deltaIsTest / 1000.0);
                 double tapeLength = 2.6 * 1.1 * surfaceArea;
                 double coatingArea = 1.2 * surfaceArea;
-                // Glue here is 0.25 of 1.1·surfaceArea, not the 0.275·surfaceArea used in the capacity searches.
+                // Glue here is 0.25 of 1.1·surfaceArea, not the 0.275·surfaceArea used in the capacity
+                // searches.
                 double glueVolume = 0.25 * insulationArea;
 
                 double insulationCost = IntermediateFormulas.F46InsulationCost(bV, insulationVolume);
